@@ -1,0 +1,38 @@
+using UnityEngine;
+#pragma warning disable
+
+public class FilmScript : MonoBehaviour
+{
+    GUITexture videoGUItex;
+    bool alphaColor;
+
+
+    void Start()
+    {
+        
+
+    }
+
+    void Update()
+    {
+
+        if (alphaColor) ChangeColor();
+    }
+
+    public void StartAlpha()
+    {
+        
+    }
+
+    private void ChangeColor()
+    {
+        UnityEngine.UI.Image colorImg = GetComponent<UnityEngine.UI.Image>();
+        colorImg.color -= new Color(0, 0, 0, Time.deltaTime * 0.5f);
+        if (GetComponent<UnityEngine.UI.Image>().color.a <= 0)
+        {
+            
+            gameObject.SetActive(false);
+        }
+    }
+
+}

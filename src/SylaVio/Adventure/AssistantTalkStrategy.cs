@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace SylaVio.Adventure
+{
+	public class AssistantTalkStrategy : BaseAssistantStrategy
+	{
+		public AssistantTalkData[] data;
+
+		/// <summary>
+		/// The hidden state is pushed first so the presenter pops it as the initial state. Talks
+		/// follow in array order.
+		/// </summary>
+		private void Start () {
+			assistent = new AssistantImpl();
+			var gameObject = presenter.gameObject;
+			assistent.PushState(new HiddenAssistantState(assistent, gameObject));	
+			foreach (var talk in data)
+			{
+				assistent.PushState(new TalkAssistantState(talk, assistent, gameObject));
+			}
+		}
+	}
+}
