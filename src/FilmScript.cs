@@ -21,7 +21,7 @@ public class FilmScript : MonoBehaviour
 
     public void StartAlpha()
     {
-        
+        alphaColor = true;
     }
 
     private void ChangeColor()

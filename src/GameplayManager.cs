@@ -203,7 +203,7 @@ public class GameplayManager : MonoBehaviour {
 			}
 		}
 
-		if (currentControl == ControlTypes.Full) {
+		if (currentControl == ControlTypes.Inventory) {
 			// left mouse button released
 			if (Input.GetMouseButtonUp(0)) {
 				// ray from camera to mouse position
@@ -298,10 +298,10 @@ public class GameplayManager : MonoBehaviour {
 			}
 		}
 
-		// left mouse button was released and control is not Mute
+		// left mouse button was released and control is not Mute or Inventory
 		if (Input.GetMouseButtonUp(0)
 		&& currentControl != ControlTypes.Mute
-		&& currentControl != ControlTypes.Full) {
+		&& currentControl != ControlTypes.Inventory) {
 			// ray from camera to mouse position
 			ray = Camera2DFront.ScreenPointToRay(Input.mousePosition);
 			
@@ -1274,9 +1274,9 @@ public class GameplayManager : MonoBehaviour {
 	/// Shows the inventory.
 	/// </summary>
 	public void ShowInventory () {
-		// Returns without opening when control is Mute or Full.
+		// Returns without opening when control is Mute or already Inventory.
 		if (currentControl == ControlTypes.Mute 
-		    || currentControl == ControlTypes.Full) {
+		    || currentControl == ControlTypes.Inventory) {
 			return;
 		}
 

@@ -62,3 +62,103 @@ public class AInvokeFunc : SMAction{
 		target = in_target;
 	}
 }
+
+public class ASetControl : SMAction{
+	public ControlTypes controlAction;
+
+	public ASetControl(ControlTypes in_controlAction)
+	{
+		controlAction = in_controlAction;
+	}
+}
+
+public class ATakeControl : SMAction{
+}
+
+public class AReturnControl : SMAction{
+}
+
+public class APlayStateAnim : SMAction{
+	public Character character;
+	public string state_name;
+	public bool bNextAction;
+	public bool bFullTimeState;
+
+	public APlayStateAnim(Character in_character, string in_state_name, bool in_bNextAction, bool in_bFullTimeState)
+	{
+		character = in_character;
+		state_name = in_state_name;
+		bNextAction = in_bNextAction;
+		bFullTimeState = in_bFullTimeState;
+	}
+}
+
+public class ASetAnimState : SMAction{
+	public Character character;
+	public string state_name;
+	public bool state;
+}
+
+public class AWait : SMAction{
+	public float waitTime;
+}
+
+public class AAddItem : SMAction{
+	public string itemName;
+}
+
+public class ARemoveItem : SMAction{
+	public string itemName;
+}
+
+public class AMoveCameraTo : SMAction{
+	public Vector3 destination;
+	public float initialSpeed;
+	public float endSpeed;
+	public bool moveAlongY;
+	public bool bNextAction;
+}
+
+public class ARotateTo : SMAction{
+	public Walking character;
+	public Quaternion rotation;
+	public bool bNextAction;
+
+	public ARotateTo(Walking in_character, Quaternion in_rotation, bool in_bNextAction)
+	{
+		character = in_character;
+		rotation = in_rotation;
+		bNextAction = in_bNextAction;
+	}
+}
+
+public class ALookAt : SMAction{
+	public Walking character;
+	public Transform target;
+	public bool bNextAction;
+}
+
+public class ASetFlag : SMAction{
+	public Object target;
+	public System.Reflection.PropertyInfo propertyInfo;
+	public object flag_value;
+}
+
+public class ASetActiveItem : SMAction{
+	public Character character;
+	public int item_num;
+}
+
+public class ASetLevelItemVisibility : SMAction{
+	public ILevelGameItemInterface levelGameItem;
+	public bool visibility;
+	public float duration;
+}
+
+public class ASetActiveZoneEnabled : SMAction{
+	public ActiveZone active_zone;
+	public bool state;
+}
+
+public class ASaveGame : SMAction{
+}

@@ -21,7 +21,7 @@ namespace SylaVio
         private void Start()
         {
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
-            sceneManager = new FRSceneManager();
+            sceneManager = new FRSceneManager(this);
 
             sceneManager.loadingProperty.Subscribe(value =>
             {

@@ -158,6 +158,19 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
             this.sceneManager.LoadScene("MenuScene", true);
         }
 
+        public void ShowExit(){
+            this.prevGamePreStartActive = this.gamePreStartCanvas.activeSelf;
+            this.prevGamePlayActive = this.gamePlayCanvas.activeSelf;
+            this.prevGameOverActive = this.gameOverCanvas.activeSelf;
+            this.prevGamePauseActive = this.gamePauseCanvas.activeSelf;
+            this.gamePreStartCanvas.SetActive(false);
+            this.gamePlayCanvas.SetActive(false);
+            this.gameOverCanvas.SetActive(false);
+            this.gamePauseCanvas.SetActive(false);
+            this.exitCanvas.SetActive(true);
+            Time.timeScale = 0;
+        }
+
         public void Exit(){
             // Restores normal time in case the exit screen was opened with time stopped; a scene
             // loaded at timeScale 0 would stay frozen.
@@ -362,8 +375,6 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
 
             
             yield return new WaitForSeconds(2f);
-            // Random.Range on ints excludes the upper bound, so this picks Palich1 or Palich2,
-            // never Palich3.
             this.soundManager.PlaySoundFxRandom(GameSoundManager.SoundAssetType.Palich1, GameSoundManager.SoundAssetType.Palich3);
             
             yield return new WaitForSeconds(3.5f);

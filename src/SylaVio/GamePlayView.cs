@@ -1,5 +1,3 @@
-using SylaVio.SettingsMenu;
-using SylaVio.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

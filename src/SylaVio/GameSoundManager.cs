@@ -149,8 +149,7 @@ namespace SylaVio
 
         public void PlaySoundFxRandom (SoundAssetType fromType, SoundAssetType toType){
             
-            // Upper bound is exclusive, so toType itself is never played.
-            int index = UnityEngine.Random.Range((int) fromType, (int) toType);
+            int index = UnityEngine.Random.Range((int) fromType, (int) toType + 1);
             PlaySoundFx(index);
             
         }

@@ -9,9 +9,9 @@ namespace SylaVio
 {
     /// <summary>
     /// Menu screen controller. It acts as the video list's item delegate and as the video loader's
-    /// listener.
+    /// listener, and as the listener of the menu's GameMenuItems.
     /// </summary>
-    public class MenuController : MonoBehaviour, VideoItemDelegate,VideoLoaderListener
+    public class MenuController : MonoBehaviour, VideoItemDelegate,VideoLoaderListener, MenuClickListener
     
     {
         public BSoundManager    soundManager;
@@ -49,6 +49,20 @@ namespace SylaVio
             soundManager.PlayMusic(0.25f);
             soundManager.PlayAmbient(6);
             StartCoroutine("RandomEventSounds");
+
+            foreach (GameMenuItem menuItem in FindObjectsOfType<GameMenuItem>())
+            {
+                menuItem.SetListener(this);
+            }
+            // Dialogs are found while active; each is then shown only while its type is selected.
+            MenuDialogItem[] dialogItems = FindObjectsOfType<MenuDialogItem>();
+            menuItemTypeObservable.Subscribe(type =>
+            {
+                foreach (MenuDialogItem dialogItem in dialogItems)
+                {
+                    dialogItem.gameObject.SetActive(dialogItem.itemType == type);
+                }
+            });
         }
 
         IEnumerator RandomEventSounds()
@@ -120,6 +134,11 @@ namespace SylaVio
         public void SetMenuItem (GameMenuItemType value)
         {
             currentMenuItem = value;
+        }
+
+        public void OnMenuItemClick(GameMenuItemType type)
+        {
+            SetMenuItem(type);
         }
 
         public void OnVideoLoadStartLoading()

@@ -67,7 +67,7 @@ namespace SylaVio
 		/// <summary>
 		/// Does nothing when signed out, and the callback is then never invoked.
 		/// </summary>
-		public void ReportScore(LeaderbordTypeHolder holder, long value, Action<bool> callback)
+		public void ReportScore(LeaderbordTypeHolder holder, long value, Action<bool> callback = null)
 		{
 			if (!IsAuthenticated())
 			{

@@ -10,7 +10,7 @@ namespace SylaVio.CameTheBox
         /// Emits whenever score changes between frames; UniRx polls it once per frame, so two
         /// changes within a frame surface only as the last value.
         /// </summary>
-        public UniRx.IObservable<int> scoreObservable;
+        public IObservable<int> scoreObservable;
 
         private LeaderboardType leaderboardType;
         private int stepBackCount;

@@ -1,5 +1,4 @@
 using EazyTools.SoundManager;
-using FullInspector;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,11 +24,19 @@ namespace SylaVio.CameTheBox
         void BeginResurrectPlayer();
         int GetAvailableResurrectTimes();
         int GetPossibleResurrectTimes();
+        bool CanResurrectPlayer();
     }
 
     public interface ICBGameContext: AdCommercialListener
     {    
         void SaveGameContext();
+        CBSoundManager GetSoundManager();
+        CBGame GetGame();
+        CBRessurectDelegate GetRessurectDelegate();
+        CBPlayerController GetPlayerController();
+        CBMapGenerator GetMapGenerator();
+        void PlayerMove(CBDirection direction);
+        void SetResurrectListener(CBResurrectListener listener);
     }
 
     public interface CBResurrectListener

@@ -1,4 +1,5 @@
 using Helper;
+using Range = Helper.Range;
 using System;
 using System.Collections.Generic;
 using System.Linq;

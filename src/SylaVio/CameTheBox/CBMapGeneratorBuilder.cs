@@ -1,4 +1,5 @@
 using Helper;
+using Range = Helper.Range;
 using System.Collections.Generic;
 
 namespace SylaVio.CameTheBox

@@ -9,7 +9,7 @@ namespace SylaVio.CameTheBox
 	/// End screen with score, best score, restart, exit to menu and leaderboard; it builds its
 	/// canvas in EndEnter and destroys it in EndExit.
 	/// </summary>
-	public class GameOverState : IBaseState<StateBeginExitEventArgs>
+	public class GameOverState : IBaseState<StateBeginExitEventArgs>, IState
 	{
 		private Canvas canvas;
 

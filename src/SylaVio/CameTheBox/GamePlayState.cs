@@ -10,7 +10,7 @@ namespace SylaVio.CameTheBox
 	/// Live play screen: routes swipes and taps to player movement, shows score, and ends the run
 	/// on death or timeout.
 	/// </summary>
-	public class GamePlayState : IBaseState<StateBeginExitEventArgs>
+	public class GamePlayState : IBaseState<StateBeginExitEventArgs>, IState
 	{
 		private ICBGameContext gameContext;
 

@@ -10,7 +10,7 @@ namespace SylaVio.CameTheBox
 	/// Pause screen: freezes scaled time while shown and restores it on exit or before any scene
 	/// change.
 	/// </summary>
-	public class PauseState : IBaseState<StateBeginExitEventArgs>
+	public class PauseState : IBaseState<StateBeginExitEventArgs>, IState
 	{
 		private Canvas canvas;
 

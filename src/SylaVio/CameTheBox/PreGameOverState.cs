@@ -9,7 +9,7 @@ namespace SylaVio.CameTheBox
 	/// Revive offer shown after death when a revive is still possible; it registers itself as
 	/// listener so a successful revive returns to play.
 	/// </summary>
-	public class PreGameOverState : CBResurrectListener, IBaseState<StateBeginExitEventArgs>
+	public class PreGameOverState : CBResurrectListener, IBaseState<StateBeginExitEventArgs>, IState
 	{
 		private Canvas canvas;
 

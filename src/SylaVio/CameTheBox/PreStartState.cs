@@ -10,7 +10,7 @@ namespace SylaVio.CameTheBox
 	/// Start screen: the constructor already instantiates the canvas, follow camera and borders, so
 	/// building this state creates scene objects.
 	/// </summary>
-	public class PreStartState : IBaseState<StateBeginExitEventArgs>
+	public class PreStartState : IBaseState<StateBeginExitEventArgs>, IState
 	{
 		private Canvas canvas;
 

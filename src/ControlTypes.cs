@@ -1,0 +1,6 @@
+public enum ControlTypes {
+	Full,
+	Mute,
+	Pause,
+	Inventory
+}

@@ -1,0 +1,8 @@
+public enum GameMenuItemType
+{
+    None,
+    Games,
+    Videos,
+    Leaderboards,
+    Settings
+}

@@ -1,0 +1,4 @@
+public interface ILevelGameItemInterface {
+	void Show(float time);
+	void Hide(float time);
+}

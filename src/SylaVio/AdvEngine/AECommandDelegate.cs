@@ -1,0 +1,6 @@
+namespace SylaVio.AdvEngine
+{
+	public interface AECommandDelegate
+	{
+	}
+}

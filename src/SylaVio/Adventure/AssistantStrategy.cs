@@ -1,0 +1,8 @@
+namespace SylaVio.Adventure
+{
+	public interface AssistantStrategy
+	{
+		string GetName();
+		void Execute();
+	}
+}

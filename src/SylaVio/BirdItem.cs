@@ -1,0 +1,6 @@
+namespace SylaVio
+{
+    public class BirdItem : BaseItem
+    {
+    }
+}

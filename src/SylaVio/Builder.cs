@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+    public interface Builder<T>
+    {
+        T Build();
+    }
+}

@@ -1,0 +1,12 @@
+namespace SylaVio.CameTheBox
+{
+    public enum CBDirection
+    {
+        top,
+        bottom,
+        left,
+        right,
+        undefined,
+        none
+    }
+}

@@ -1,0 +1,8 @@
+namespace SylaVio.CameTheBox
+{
+    public enum CBMapObjectAbility
+    {
+        Static,
+        Dynamic
+    }
+}

@@ -1,0 +1,6 @@
+namespace SylaVio.CameTheBox
+{
+    public interface PoolItem
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace SylaVio.CameTheBox
+{
+    public interface VehicleListener
+    {
+        void OnMovableEnd(CBVehicleView view);
+    }
+}

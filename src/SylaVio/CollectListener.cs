@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SylaVio
+{
+    public interface CollectListener
+    {
+        void OnObjectWasCollected(GameObject gameObject);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SylaVio
+{
+    public interface DamageListener
+    {
+        void OnDamage(GameObject gameObject);
+    }
+}

@@ -1,0 +1,8 @@
+namespace SylaVio
+{
+    public interface Damageable
+    {
+        bool CanDamage();
+        void Damage();
+    }
+}

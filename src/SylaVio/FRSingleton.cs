@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace SylaVio
+{
+    public class FRSingleton<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        private static T instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = FindObjectOfType<T>();
+                    if (instance == null)
+                        instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                }
+                return instance;
+            }
+        }
+
+        protected void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+    }
+}

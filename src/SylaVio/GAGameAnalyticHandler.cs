@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace SylaVio
+{
+    public class GAGameAnalyticHandler : MonoBehaviour, GameAnalyticHandler
+    {
+        public GoogleAnalyticsV4 googleAnalytics;
+
+        public void StartSession()
+        {
+            googleAnalytics.StartSession();
+        }
+
+        public void EndSession()
+        {
+            googleAnalytics.StopSession();
+        }
+
+        public void LogScreen(string screenName)
+        {
+            googleAnalytics.LogScreen(screenName);
+        }
+
+        public void LogEvent(string category, string action, string desctiption, long value)
+        {
+            googleAnalytics.LogEvent(category, action, desctiption, value);
+        }
+    }
+}

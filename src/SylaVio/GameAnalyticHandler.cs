@@ -1,0 +1,10 @@
+namespace SylaVio
+{
+    public interface GameAnalyticHandler
+    {
+        void StartSession();
+        void EndSession();
+        void LogScreen(string screenName);
+        void LogEvent(string category, string action, string desctiption, long value);
+    }
+}

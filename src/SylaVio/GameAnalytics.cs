@@ -1,0 +1,9 @@
+namespace SylaVio
+{
+    public interface GameAnalytics
+    {
+        void AddHandler(GameAnalyticHandler handler);
+        void LogScreen(string screenName);
+        void LogEvent(string category, string action);
+    }
+}

@@ -1,0 +1,11 @@
+namespace SylaVio
+{
+    public enum GameState
+    {
+        GamePreStart,
+        GamePlay,
+        GamePause,
+        PreGameOver,
+        GameOver
+    }
+}

@@ -1,0 +1,8 @@
+namespace SylaVio
+{
+    public interface IGameState
+    {
+        void SetState(GameState value);
+        GameState GetState();
+    }
+}

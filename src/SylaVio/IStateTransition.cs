@@ -1,0 +1,10 @@
+using System.Collections;
+
+namespace SylaVio
+{
+    public interface IStateTransition
+    {
+        IEnumerable Exit();
+        IEnumerable Enter();
+    }
+}

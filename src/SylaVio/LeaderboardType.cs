@@ -1,0 +1,8 @@
+namespace SylaVio
+{
+    public enum LeaderboardType
+    {
+        BeardyCameTheBottle,
+        BeardyCatchTheBottle,
+    }
+}

@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+    public interface LeaderbordTypeHolder
+    {
+        LeaderboardType GetLeaderboardType();
+    }
+}

@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+    public interface LiveListener
+    {
+        void LiveAmountWasChanged(int value);
+    }
+}

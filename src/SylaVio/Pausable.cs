@@ -1,0 +1,8 @@
+namespace SylaVio
+{
+    public interface Pausable
+    {
+        void SetPause();
+        void SetUnpause();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace SylaVio
+{
+    [Serializable]
+    public abstract class PlayerDataObjectBase
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace SylaVio
+{
+    public enum PlayerPose
+    {
+        TopRight,
+        TopLeft,
+        BottomRight,
+        BottomLeft
+    }
+}

@@ -1,0 +1,8 @@
+namespace SylaVio
+{
+    public interface SceneListener
+    {
+        void OnSceneWasLoaded(string sceneName);
+        void OnSceneWasUnloaded(string sceneName);
+    }
+}

@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+    public interface ScoreListener
+    {
+        void ScoreWasUpdated(int value);
+    }
+}

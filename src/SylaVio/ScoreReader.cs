@@ -1,0 +1,8 @@
+namespace SylaVio
+{
+    public interface ScoreReader
+    {
+        int GetScore();
+        int GetHighscore();
+    }
+}

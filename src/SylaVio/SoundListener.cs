@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+    public interface SoundListener
+    {
+        void SoundListenerPlaySound(GameSoundManager.SoundAssetType assetType);
+    }
+}

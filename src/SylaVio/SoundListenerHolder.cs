@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+    public interface SoundListenerHolder
+    {
+        void SetSoundListener(SoundListener listener);
+    }
+}

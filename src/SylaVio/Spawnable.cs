@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+    public interface Spawnable
+    {
+        void OnSpawn(SpawnerDelegate delegator);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SylaVio
+{
+    public interface SpawnerDelegate
+    {
+        void DespawnObject(string name, Transform objectTransfrom);
+    }
+}

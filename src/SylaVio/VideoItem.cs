@@ -1,0 +1,8 @@
+namespace SylaVio
+{
+	public interface VideoItem
+	{
+		string GetId();
+		string GetPicture();
+	}
+}

@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+	public interface VideoItemDelegate
+	{
+		void PlayVideoItem(VideoItem item);
+	}
+}

@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+	public interface VideoLoader
+	{
+		void LoadVideoList(VideoSourceItem[] source);
+	}
+}

@@ -1,0 +1,7 @@
+namespace SylaVio
+{
+	public interface VideoLoaderHandler
+	{
+		VideoItem[] LoadVideo(VideoSourceItem[] sources);
+	}
+}

@@ -1,0 +1,10 @@
+namespace SylaVio
+{
+	public interface VideoLoaderListener
+	{
+		void OnVideoLoadStartLoading();
+		void OnVideoLoadEndLoading();
+		void OnVideoLoadSuccess(VideoItem[] items);
+		void OnVideoLoadInvalid(string error);
+	}
+}
