@@ -6,28 +6,18 @@ public class BSoundManager : MonoBehaviour
 	public AudioControls musicAudioControl;
 	public AudioControls[] AudioControls;
 
-	private AudioControls ambientControl;
-
-	// The ambient clip is played again each time it ends.
-	void Update()
-	{
-		if (ambientControl != null && !ambientControl.audio.playing)
-		{
-			int id = SoundManager.PlaySound(ambientControl.audioclip, 1);
-			ambientControl.audio = SoundManager.GetAudio(id);
-		}
-	}
-
 	public void PlayMusic(float volume)
 	{
 		int id = SoundManager.PlayMusic(musicAudioControl.audioclip, volume, true, false);
 		musicAudioControl.audio = SoundManager.GetAudio(id);
 	}
 
+	// The ambient loop plays beside the music and does not stop it.
 	public void PlayAmbient(int index)
 	{
-		PlaySoundFx(index);
-		ambientControl = AudioControls[index];
+		AudioControls control = AudioControls[index];
+		int id = SoundManager.PlayMusic(control.audioclip, 1f, true, false, 0f, 0f, 0f, true);
+		AudioControls[index].audio = SoundManager.GetAudio(id);
 	}
 
 	public void PlaySoundFx(int index)
@@ -39,7 +29,6 @@ public class BSoundManager : MonoBehaviour
 
 	public void StopAll()
 	{
-		ambientControl = null;
 		SoundManager.StopAll();
 	}
 

@@ -145,6 +145,7 @@ namespace SylaVio
                 }
 
                 _jumpForce.x = Mathf.Abs(jumpForce.x) * transform.lossyScale.x;
+                _jumpForce.y = jumpForce.y;
                 rigidbody2d.AddForce(_jumpForce, ForceMode2D.Impulse);
             }
         }

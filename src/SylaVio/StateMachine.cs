@@ -30,21 +30,21 @@ namespace SylaVio
                 while (exitArgs == null)
                     yield return null;
 
-                transition = exitArgs.Transition;
+                StateBeginExitEventArgs args = exitArgs;
+                transition = args.Transition;
                 foreach (object step in transition.Exit())
                     yield return step;
                 state.EndExit();
                 state.OnBeginExit -= HandleBeginExit;
 
-                state = exitArgs.NextState;
+                state = args.NextState;
                 exitArgs = null;
             }
         }
 
         private void HandleBeginExit(object sender, StateBeginExitEventArgs args)
         {
-            if (exitArgs == null)
-                exitArgs = args;
+            exitArgs = args;
         }
     }
 }
