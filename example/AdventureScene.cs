@@ -11,7 +11,6 @@ public static class AdventureScene
     public static void Build()
     {
         GameObject manager = Make.Object("GameplayManager");
-        manager.layer = 2;
         GameplayManager gameplay = manager.AddComponent<GameplayManager>();
         gameplay.UpdateCamera = true;
         gameplay.ItemsInInventory = new List<string>();

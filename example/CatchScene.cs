@@ -22,6 +22,7 @@ public static class CatchScene
 
         Make.Add<PalichView>("Palich").gameObject.AddComponent<Animator>();
 
+        // Made before GameController: its Start pauses the player, whose Start gets the Animator.
         PlayerController player = Make.Add<PlayerController>("Player");
         player.gameObject.AddComponent<Animator>();
         player.soundManager = sound;

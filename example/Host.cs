@@ -11,6 +11,9 @@ public static class Host
 {
     public const float FrameTime = 1f / 30f;
 
+    // From standard input, frames run at the pace of real time, as on a device.
+    private static bool realTime;
+
     public static void Start()
     {
         Engine.Reset();
@@ -22,6 +25,7 @@ public static class Host
     public static void Main()
     {
         Start();
+        realTime = true;
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -38,7 +42,14 @@ public static class Host
             switch (args[0])
             {
                 case "wait":
-                    Engine.Run(Number(args[1]), FrameTime);
+                    if (realTime)
+                        for (int i = 0; i < Math.Round(Number(args[1]) / FrameTime) && !Engine.QuitRequested; i++)
+                        {
+                            Engine.Step(FrameTime);
+                            System.Threading.Thread.Sleep(TimeSpan.FromSeconds(FrameTime));
+                        }
+                    else
+                        Engine.Run(Number(args[1]), FrameTime);
                     return "waited " + args[1] + " s, scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
                 case "click":
                     return Click(args[1]);

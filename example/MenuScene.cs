@@ -23,7 +23,7 @@ public static class MenuScene
             button.gameObject.AddComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
             GameMenuItem item = button.gameObject.AddComponent<GameMenuItem>();
             item.itemType = type;
-
+            button.onClick.AddListener(item.Highlight);
             Make.Add<MenuDialogItem>(type.ToString(), dialogs).itemType = type;
         }
         Make.Button("Exit", items, () => Common.Instance.ShowExitCanvas());

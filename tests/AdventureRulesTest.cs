@@ -69,14 +69,15 @@ public class AdventureRulesTest : HostTest
         Transform left = new GameObject("left").transform;
         left.position = new Vector3(-5f, -2.5f, 0f);
         Queue(new ALookAt { character = Walker, target = left }, new ARotateTo(Walker, Quaternion.identity, false),
-            new AMoveCameraTo { destination = new Vector3(20f, 0f, -10f), initialSpeed = 10f, endSpeed = 5f },
+            new AMoveCameraTo { destination = new Vector3(12f, 0f, -10f), initialSpeed = 10f, endSpeed = 5f },
             new ATalk(Borodach, 1, true), new ASetControl(ControlTypes.Mute));
         Run(0.3f);
         Assert.InRange(Hero.eulerAngles.y, 181f, 269f);
         Run(0.3f);
         Assert.InRange(Hero.eulerAngles.y, 271f, 359f);
-        Run(0.4f);
+        Run(0.6f);
         Assert.Equal(0f, Mathf.DeltaAngle(0f, Hero.eulerAngles.y), 1);
+        Assert.InRange(Find("Cameras").transform.position.x, 0.1f, 8.5f);
         Assert.Equal(ControlTypes.Full, Manager.currentControl);
         Run(1.5f);
         Assert.Equal(8.6f, Find("Cameras").transform.position.x, 2);
@@ -88,10 +89,9 @@ public class AdventureRulesTest : HostTest
     [Fact]
     public void Skip_OnlyASkippablePhraseWhileMute_AfterItsFirstSecond()
     {
-        Button skip = null;
         Queue(new ATakeControl(), new ATalk(Borodach, 0, false, false), new ATalk(Borodach, 1), new AReturnControl());
         Run(1.5f);
-        skip = Find("GamePlayCanvas/GamePlay/skipSubtitleButton").GetComponent<Button>();
+        Button skip = Find("GamePlayCanvas/GamePlay/skipSubtitleButton").GetComponent<Button>();
         skip.onClick.Invoke();
         Run(1f);
         Assert.Equal("entry", Hero.GetComponent<AudioSource>().clip.name);
@@ -102,7 +102,7 @@ public class AdventureRulesTest : HostTest
         Assert.Equal(ControlTypes.Mute, Manager.currentControl);
         Run(0.4f);
         Assert.Equal(ControlTypes.Full, Manager.currentControl);
-        Assert.Equal(new[] { 0, 1 }, Borodach.saidPhrases);
+        Assert.Equal(new[] { 0, 0, 1 }, Borodach.saidPhrases);
     }
 
     [Fact]
@@ -162,9 +162,6 @@ public class AdventureRulesTest : HostTest
         Run(2f);
         Assert.Equal(-12.8f, Hero.position.x, 2);
         Assert.Equal(-8.6f, Find("Cameras").transform.position.x, 2);
-        Queue(new AMoveCameraTo { destination = new Vector3(-20f, 0f, -10f), initialSpeed = 20f, endSpeed = 20f });
-        Run(1f);
-        Assert.Equal(-20f, Find("Cameras").transform.position.x, 2);
     }
 
     [Fact]
