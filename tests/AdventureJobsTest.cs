@@ -6,11 +6,6 @@ using Xunit;
 // J11-J20: the adventure as a player runs it. Screen = world * 100 around the cameras (x) and y 0.
 public class AdventureJobsTest : HostTest
 {
-    public AdventureJobsTest()
-    {
-        GameplayManager.started = false;
-    }
-
     static GameplayManager Manager { get { return Find("GameplayManager").GetComponent<GameplayManager>(); } }
     static Transform Hero { get { return Find("Borodach_prefab").transform; } }
     static string Subtitle { get { return Find("GamePlayCanvas/GamePlay/subtitle").activeInHierarchy ? Find("GamePlayCanvas/GamePlay/subtitle/subtitleLabel").GetComponent<Text>().text : null; } }
@@ -188,7 +183,6 @@ public class AdventureJobsTest : HostTest
         Do("quit");
         Assert.True(PlayerPrefs.HasKey("SavedGame"));
 
-        GameplayManager.started = false;
         Start("Adventure");
         Assert.Equal(ControlTypes.Full, Manager.currentControl);
         Assert.Equal(3.6f, Hero.position.x, 2);
@@ -196,7 +190,6 @@ public class AdventureJobsTest : HostTest
         Assert.True(Find("Cameras/Camera_2d_Front/Inventory/mobile").activeSelf);
 
         PlayerPrefs.SetString("GameSettings", "{\"BuildVersion\":8}");
-        GameplayManager.started = false;
         Start("Adventure");
         Assert.Contains("Saved version: 8 current: 9", log.ToString());
         Assert.Equal(ControlTypes.Mute, Manager.currentControl);

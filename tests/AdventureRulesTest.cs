@@ -8,7 +8,6 @@ public class AdventureRulesTest : HostTest
 {
     public AdventureRulesTest()
     {
-        GameplayManager.started = false;
         Start("Adventure");
         Run(3f);
     }

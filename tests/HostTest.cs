@@ -19,6 +19,8 @@ public abstract class HostTest : IDisposable
 
     protected void Start(string scene = null)
     {
+        // A new run of the app starts with the game's statics fresh.
+        GameplayManager.started = false;
         Host.Start();
         Run(1f);
         if (scene != null)

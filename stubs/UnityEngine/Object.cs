@@ -257,7 +257,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool engine = t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || engine || f.IsDefined(typeof(SerializeField), false)))
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || engine || f.IsDefined(typeof(SerializeField), false)))
                     {
                         continue;
                     }
