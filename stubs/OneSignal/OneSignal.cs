@@ -7,7 +7,7 @@ public class OSNotificationOpenedResult
 
 public class OneSignal
 {
-    public enum LOG_LEVEL { NONE, FATAL, ERROR, WARN, INFO, DEBUG, VERBOSE }
+    public enum LOG_LEVEL { NONE, FATAL, ERROR, WARN, INFO, DEBUG }
 
     public delegate void NotificationOpened(OSNotificationOpenedResult result);
 

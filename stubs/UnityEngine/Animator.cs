@@ -9,19 +9,9 @@ namespace UnityEngine
 
         public float normalizedTime { get; internal set; }
 
-        public float length
-        {
-            get { return 1f; }
-        }
-
         public int shortNameHash
         {
             get { return Animator.StringToHash(this.name); }
-        }
-
-        public int fullPathHash
-        {
-            get { return Animator.StringToHash("Base Layer." + this.name); }
         }
 
         public bool IsName(string name)
@@ -84,13 +74,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value)
         {
             this.floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float value;
-            this.floats.TryGetValue(name, out value);
-            return value;
         }
 
         public void SetInteger(string name, int value)

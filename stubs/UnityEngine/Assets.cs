@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: TextAsset, Texture, Texture2D, GUITexture. Renders nothing; runs scripts frame by frame.
-using System.Text;
 
 namespace UnityEngine
 {
@@ -17,7 +16,6 @@ namespace UnityEngine
         }
 
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_Text); } }
     }
 
     public class Texture : Object

@@ -52,11 +52,6 @@ namespace UnityEngine
             return this.go.GetComponents<T>();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return this.go.GetComponentInChildren<T>();
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return this.go.GetComponentsInChildren<T>();
@@ -65,26 +60,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return this.go.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return this.go.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            this.go.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            this.go.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            this.go.SendMessage(methodName, value, options);
         }
 
         internal virtual void DestroyNow(bool detach)
@@ -198,11 +173,6 @@ namespace UnityEngine
             return this.Begin((IEnumerator)Engine.Send(this, methodName), methodName);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            return this.Begin((IEnumerator)Engine.Send(this, methodName, value), methodName);
-        }
-
         Coroutine Begin(IEnumerator routine, string methodName)
         {
             if (routine == null)
@@ -226,14 +196,6 @@ namespace UnityEngine
             if (routine != null && ReferenceEquals(routine.owner, this))
             {
                 routine.Stop();
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.coroutines.Where(c => ReferenceEquals(c.owner, this) && c.routine == routine).ToArray())
-            {
-                c.Stop();
             }
         }
 
@@ -266,11 +228,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.invokes.Any(i => ReferenceEquals(i.target, this) && i.method == methodName);
         }
     }
 }

@@ -12,11 +12,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized]
         internal List<Delegate> calls = new List<Delegate>();
-
-        public void RemoveAllListeners()
-        {
-            this.calls.Clear();
-        }
     }
 
     [Serializable]
@@ -25,11 +20,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             this.calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            this.calls.Remove(call);
         }
 
         public void Invoke()
@@ -47,11 +37,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             this.calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            this.calls.Remove(call);
         }
 
         public void Invoke(T0 arg0)

@@ -28,14 +28,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components)
-            {
-                this.AddComponent(type);
-            }
-        }
-
         public Transform transform
         {
             get { return this.t; }
@@ -127,11 +119,6 @@ namespace UnityEngine
             return this.components.OfType<T>().ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return this.GetComponentsInChildren<T>(false).FirstOrDefault();
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return this.GetComponentsInChildren<T>(false);
@@ -140,19 +127,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return this.Tree().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform p = this.t; p != null; p = p.parent)
-            {
-                T found = p.gameObject.activeInHierarchy ? p.gameObject.GetComponent<T>() : default(T);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return default(T);
         }
 
         public void SendMessage(string methodName)

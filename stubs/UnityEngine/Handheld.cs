@@ -7,8 +7,7 @@ namespace UnityEngine
     {
         Full,
         Minimal,
-        CancelOnInput,
-        Hidden
+        CancelOnInput
     }
 
     public static class Handheld

@@ -11,11 +11,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
 
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && pressed;
-        }
-
         public static bool GetMouseButtonDown(int button)
         {
             return button == 0 && down;

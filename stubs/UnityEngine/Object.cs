@@ -23,11 +23,6 @@ namespace UnityEngine
             set { this.objectName = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return this.id;
-        }
-
         public override string ToString()
         {
             return this.name + " (" + this.GetType().FullName + ")";
@@ -65,26 +60,6 @@ namespace UnityEngine
             return !Same(exists, null);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Clone(original, null, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Clone(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Clone(original, null, false, null, null);
@@ -100,11 +75,6 @@ namespace UnityEngine
             return (T)Clone(original, parent, false, null, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Clone(original, parent, worldPositionStays, null, null);
-        }
-
         public static void Destroy(Object obj)
         {
             Destroy(obj, 0f);
@@ -116,11 +86,6 @@ namespace UnityEngine
             {
                 Engine.destroys.Add(new KeyValuePair<Object, double>(obj, Time.now + t));
             }
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            DestroyNow(obj);
         }
 
         internal static void DestroyNow(Object obj)

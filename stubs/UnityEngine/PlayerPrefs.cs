@@ -43,12 +43,7 @@ namespace UnityEngine
             T value;
             return values.TryGetValue(key, out value) ? value : defaultValue;
         }
-
-        public static void SetInt(string key, int value) { Set(Prefs.ints, key, value); }
-        public static void SetFloat(string key, float value) { Set(Prefs.floats, key, value); }
         public static void SetString(string key, string value) { Set(Prefs.strings, key, value); }
-        public static int GetInt(string key, int defaultValue = 0) { return Get(Prefs.ints, key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(Prefs.floats, key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(Prefs.strings, key, defaultValue); }
 
         public static bool HasKey(string key)
@@ -67,14 +62,6 @@ namespace UnityEngine
         private static bool Remove(string key)
         {
             return Prefs.ints.Remove(key) | Prefs.floats.Remove(key) | Prefs.strings.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Prefs.ints.Clear();
-            Prefs.floats.Clear();
-            Prefs.strings.Clear();
-            Save();
         }
 
         public static void Save()

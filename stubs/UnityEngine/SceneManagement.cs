@@ -12,11 +12,6 @@ namespace UnityEngine
 
         public bool isDone { get; internal set; }
 
-        public float progress
-        {
-            get { return this.isDone ? 1f : 0.9f; }
-        }
-
         public bool allowSceneActivation { get; set; }
     }
 }
@@ -65,11 +60,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene()
         {
             return Engine.activeScene;
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            LoadSceneAsync(sceneName);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: WWW, an HttpClient GET off the frame thread. Renders nothing; runs scripts frame by frame.
 using System;
 using System.Net.Http;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -45,18 +44,6 @@ namespace UnityEngine
         public bool isDone { get { return m_Done; } }
         public override bool keepWaiting { get { return !m_Done; } }
         public string error { get { return m_Error; } }
-        public byte[] bytes { get { return m_Bytes; } }
-        public string text { get { return m_Bytes == null ? null : Encoding.UTF8.GetString(m_Bytes); } }
-
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D tex = new Texture2D(8, 8);
-                LoadImageIntoTexture(tex);
-                return tex;
-            }
-        }
 
         public void LoadImageIntoTexture(Texture2D texture)
         {
