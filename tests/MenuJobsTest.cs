@@ -86,6 +86,7 @@ public class MenuJobsTest : HostTest, IDisposable
         Assert.True(SocialManager.Instance.IsAuthenticated());
         Assert.Contains("OneSignal: initialised", log.ToString());
         Assert.Contains("Analytics: StartSession", log.ToString());
+        Assert.Contains("GA: session start", log.ToString());
         Assert.Contains("GA: screen MenuScene", log.ToString());
         Assert.Contains("Analytics: Screen: MenuScene", log.ToString());
     }

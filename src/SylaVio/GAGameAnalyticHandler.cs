@@ -6,6 +6,16 @@ namespace SylaVio
     {
         public GoogleAnalyticsV4 googleAnalytics;
 
+        void Start()
+        {
+            StartSession();
+        }
+
+        void OnApplicationQuit()
+        {
+            EndSession();
+        }
+
         public void StartSession()
         {
             googleAnalytics.StartSession();
