@@ -7,6 +7,7 @@ public static class LeaderboardRows
     public static void Place(Transform dialog)
     {
         LeaderBoardView view = Make.Add<LeaderBoardView>("LeaderBoardView", dialog);
+        view.leaderboard = LeaderboardType.BeardyCameTheBottle;
         view.container = Make.Object("rows", view.transform).transform;
 
         LeaderBoardItemPresenter row = Make.Add<LeaderBoardItemPresenter>("row");

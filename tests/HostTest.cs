@@ -21,6 +21,9 @@ public abstract class HostTest : IDisposable
     {
         // A new run of the app starts with the game's statics fresh.
         GameplayManager.started = false;
+        EazyTools.SoundManager.SoundManager.globalMusicVolume = 1f;
+        EazyTools.SoundManager.SoundManager.globalSoundsVolume = 1f;
+        EazyTools.SoundManager.SoundManager.globalUISoundsVolume = 1f;
         Host.Start();
         Run(1f);
         if (scene != null)

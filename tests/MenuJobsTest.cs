@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using SylaVio;
+using SylaVio.CameTheBox;
+using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -150,12 +153,16 @@ public class MenuJobsTest : HostTest, IDisposable
         Assert.Contains("Analytics: Screen: CatchTheBottle", log.ToString());
     }
 
+    AudioSource Music()
+    {
+        return UnityEngine.Object.FindObjectsOfType<AudioSource>().First(s => s.clip.name == "music");
+    }
+
     [Fact]
-    public void J6_Settings_SubtitlesVoiceMusic()
+    public void J6_Settings_SubtitlesVoiceMusic_KeptAfterRestart()
     {
         Start();
         GameSettings settings = Find("common/config").GetComponent<Config>().GetGameSettings();
-        AudioSource music = UnityEngine.Object.FindObjectsOfType<AudioSource>().First(s => s.clip.name == "music");
         Do("click Menu/Settings");
         Do("click Dialogs/Settings/Subtitles");
         Do("click Dialogs/Settings/Voice");
@@ -163,26 +170,34 @@ public class MenuJobsTest : HostTest, IDisposable
         Assert.False(settings.VoiceEnable);
         Do("click Dialogs/Settings/Music");
         Assert.False(settings.MusicEnable);
-        Assert.Equal(0f, music.volume);
+        Assert.Equal(0f, Music().volume);
         Do("click Dialogs/Settings/Music");
         Assert.True(settings.MusicEnable);
-        Assert.True(music.volume > 0f);
+        Assert.True(Music().volume > 0f);
+        Do("click Dialogs/Settings/Music");
+        Do("quit");
+
+        Start();
+        Assert.Equal(0f, Music().volume);
+        Assert.False(Find("common/config").GetComponent<Config>().GetGameSettings().VoiceEnable);
         Do("click Menu/Games");
         Do("click Dialogs/Games/Adventure");
         Run(1f);
         Assert.False(UnityEngine.Object.FindObjectOfType<GameMenuController>().IsSubtitleEnabled());
+        Assert.False(Find("GamePlayCanvas/GamePlay/subtitle").activeInHierarchy);
     }
 
     [Fact]
-    public void J7_Leaderboard_ShowsBoard()
+    public void J7_Leaderboard_ShowsBoardWithReportedScore()
     {
         Start();
+        SocialManager.Instance.ReportScore(new CBGame(null, null, LeaderboardType.BeardyCameTheBottle), 42);
         Do("click Menu/Leaderboards");
         Do("click Dialogs/Leaderboards/CatchTheBottle");
         Assert.True(SocialManager.Instance.IsAuthenticated());
-        Assert.Contains("Leaderboard YOUR_LEADERBOARD_ID_2", log.ToString());
+        Assert.Contains("Leaderboard YOUR_LEADERBOARD_ID_2: no scores", log.ToString());
         Do("click Dialogs/Leaderboards/CameTheBox");
-        Assert.Contains("Leaderboard YOUR_LEADERBOARD_ID_1", log.ToString());
+        Assert.Matches(@"Leaderboard YOUR_LEADERBOARD_ID_1: 1\. \S+ 42", log.ToString());
     }
 
     [Fact]
@@ -206,16 +221,19 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J9_PlayVideo_WithoutNetwork_LoadingCleared()
+    public void J9_PlayVideo_WithoutNetwork_ErrorPrintedLoadingCleared()
     {
         Serve(200, "{\"video\":[{\"id\":1,\"type\":\"youtube\",\"code\":\"aaaaaaaaaaa\"}]}");
         Start();
         Settle();
+        List<bool> loading = new List<bool>();
+        Menu().loadingProperty.Subscribe(loading.Add);
+        int logged = log.ToString().Length;
         Do("send Dialogs/Videos/List/VideoItem(Clone) ButtonClickHandler");
-        Run(2f);
-        Assert.False(Menu().loadingProperty.Value);
+        Run(0.5f);
+        Assert.Equal(new[] { false, true, false }, loading);
+        Assert.Contains("www.youtube.com", log.ToString().Substring(logged));
         Assert.DoesNotContain("PlayFullScreenMovie", log.ToString());
-        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]

@@ -1,44 +1,29 @@
 using System;
 using PathologicalGames;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
 
 public class UiJobsTest : HostTest
 {
-    class Score : IScore
-    {
-        public string leaderboardID { get; set; }
-        public long value { get; set; }
-        public DateTime date { get { return DateTime.Today; } }
-        public string formattedValue { get { return value + " pts"; } }
-        public string userID { get; set; }
-        public int rank { get; set; }
-    }
-
-    static Score[] Scores(params string[] users)
-    {
-        return Array.ConvertAll(users, u => new Score { userID = u, rank = Array.IndexOf(users, u) + 1, value = 100 * (users.Length - Array.IndexOf(users, u)) });
-    }
-
     [Fact]
-    public void J36_LeaderboardRows_OneRowPerScore()
+    public void J36_LeaderboardRows_ReportedScoreShownWhenOpened()
     {
         Start();
+        SylaVio.CameTheBox.CBGame game = new SylaVio.CameTheBox.CBGame(null, null, SylaVio.LeaderboardType.BeardyCameTheBottle);
+        SylaVio.SocialManager.Instance.ReportScore(game, 7);
         Do("click Menu/Leaderboards");
-        GameObject view = Find("Dialogs/Leaderboards/LeaderBoardView");
-        Transform rows = view.transform.Find("rows");
-        view.SendMessage("OnLeaderboardLoaded", Scores("anna", "boris", "vera"));
-        Run(0.1f);
-        Assert.Equal(3, rows.childCount);
-        Text[] second = rows.GetChild(1).GetComponentsInChildren<Text>();
-        Assert.Equal(new[] { "2", "boris", "200 pts" }, Array.ConvertAll(second, t => t.text));
+        Transform rows = Find("Dialogs/Leaderboards/LeaderBoardView/rows").transform;
+        Assert.Equal(1, rows.childCount);
+        Text[] row = rows.GetChild(0).GetComponentsInChildren<Text>();
+        Assert.Equal(new[] { "1", Environment.UserName, "7" }, Array.ConvertAll(row, t => t.text));
 
-        view.SendMessage("OnLeaderboardLoaded", Scores("gleb"));
+        SylaVio.SocialManager.Instance.ReportScore(game, 12);
+        Do("click Menu/Settings");
+        Do("click Menu/Leaderboards");
         Run(0.1f);
         Assert.Equal(1, rows.childCount);
-        Assert.Equal("gleb", rows.GetChild(0).Find("title").GetComponent<Text>().text);
+        Assert.Equal("12", rows.GetChild(0).Find("value").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -13,6 +13,7 @@ namespace SylaVio
         public GameObject rowObject;
 
         void OnEnable () {
+            FRSingleton<SocialManager>.Instance.LoadScores(this.leaderboard, OnLeaderboardLoaded);
         }
 
         #region Unity message API

@@ -47,6 +47,11 @@ namespace SylaVio
             gameAnalytics.LogEvent("Adventure", "OpenGameApp");
             
             soundManager.PlayMusic(0.25f);
+            // The music starts as the saved setting says.
+            if (!settings.MusicEnable)
+            {
+                soundManager.DisableMusic();
+            }
             soundManager.PlayAmbient(6);
             StartCoroutine("RandomEventSounds");
 
@@ -109,11 +114,13 @@ namespace SylaVio
         public void ToggleSubtitles()
         {
             settings.SubtitleEnable = !settings.SubtitleEnable;
+            config.SaveSettings();
         }
 
         public void ToggleVoiceValue()
         {
             settings.VoiceEnable = !settings.VoiceEnable;
+            config.SaveSettings();
         }
 
         public void ToggleMusicValue()
@@ -129,6 +136,7 @@ namespace SylaVio
             {
                 soundManager.DisableMusic();
             }
+            config.SaveSettings();
         }
 
         public void SetMenuItem (GameMenuItemType value)

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
+using UnityEngine.SocialPlatforms;
 
 namespace SylaVio
 {
@@ -79,6 +80,20 @@ namespace SylaVio
 			string _leaderboard = leaderboards [type];
 		
 			PlayGamesPlatform.Instance.ReportScore(value, _leaderboard, callback);
+		}
+
+		/// <summary>
+		/// Does nothing when signed out, as ReportScore.
+		/// </summary>
+		public void LoadScores(LeaderboardType _type, Action<IScore[]> callback)
+		{
+			if (!IsAuthenticated())
+			{
+				return;
+			}
+
+			string _leaderboard = leaderboards [_type];
+			PlayGamesPlatform.Instance.LoadScores(_leaderboard, callback);
 		}
 
 		public void ShowLeaderboard(LeaderbordTypeHolder holder)

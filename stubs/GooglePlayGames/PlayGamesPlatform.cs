@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames.BasicApi
 {
@@ -30,6 +31,16 @@ namespace GooglePlayGames
             authenticated = true;
             callback(true);
         }
+    }
+
+    public class PlayGamesScore : IScore
+    {
+        public string leaderboardID { get; set; }
+        public long value { get; set; }
+        public DateTime date { get; private set; } = DateTime.Now;
+        public string formattedValue { get { return value.ToString(); } }
+        public string userID { get; set; }
+        public int rank { get; set; }
     }
 
     public class PlayGamesPlatform
@@ -63,6 +74,18 @@ namespace GooglePlayGames
                 best[board] = score;
             if (callback != null)
                 callback(true);
+        }
+
+        // The board holds the local player alone: their best score, ranked first.
+        public void LoadScores(string leaderboardId, Action<IScore[]> callback)
+        {
+            long score;
+            if (!best.TryGetValue(leaderboardId, out score))
+            {
+                callback(new IScore[0]);
+                return;
+            }
+            callback(new IScore[] { new PlayGamesScore { leaderboardID = leaderboardId, value = score, userID = localUser.userName, rank = 1 } });
         }
 
         public void ShowLeaderboardUI(string leaderboardId)
