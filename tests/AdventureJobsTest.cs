@@ -3,11 +3,23 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J11-J20: the adventure as a player runs it. Screen = world * 100 around the cameras (x) and y 0.
-public class AdventureJobsTest : HostTest
+// What the adventure's tests share: the manager, the hero and a way to queue scripted actions.
+public abstract class AdventureTest : HostTest
 {
-    static GameplayManager Manager { get { return Find("GameplayManager").GetComponent<GameplayManager>(); } }
-    static Transform Hero { get { return Find("Borodach_prefab").transform; } }
+    protected static GameplayManager Manager { get { return Find("GameplayManager").GetComponent<GameplayManager>(); } }
+    protected static Transform Hero { get { return Find("Borodach_prefab").transform; } }
+
+    protected static void Queue(params SMAction[] actions)
+    {
+        foreach (SMAction action in actions)
+            Manager.actionsList.AddLast(action);
+        Manager.ExecVM();
+    }
+}
+
+// J11-J20: the adventure as a player runs it. Screen = world * 100 around the cameras (x) and y 0.
+public class AdventureJobsTest : AdventureTest
+{
     static string Subtitle { get { return Find("GamePlayCanvas/GamePlay/subtitle").activeInHierarchy ? Find("GamePlayCanvas/GamePlay/subtitle/subtitleLabel").GetComponent<Text>().text : null; } }
 
     // a new game, past its entry phrase
@@ -15,13 +27,6 @@ public class AdventureJobsTest : HostTest
     {
         Start("Adventure");
         Run(3f);
-    }
-
-    static void Queue(params SMAction[] actions)
-    {
-        foreach (SMAction action in actions)
-            Manager.actionsList.AddLast(action);
-        Manager.ExecVM();
     }
 
     [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 // The rules the adventure jobs rest on: the action queue, skipping, the control stack, saving,
 // camera clamping and scaling by height.
-public class AdventureRulesTest : HostTest
+public class AdventureRulesTest : AdventureTest
 {
     public AdventureRulesTest()
     {
@@ -12,17 +12,8 @@ public class AdventureRulesTest : HostTest
         Run(3f);
     }
 
-    static GameplayManager Manager { get { return Find("GameplayManager").GetComponent<GameplayManager>(); } }
-    static Transform Hero { get { return Find("Borodach_prefab").transform; } }
     static Character Borodach { get { return Hero.GetComponent<Character>(); } }
     static Walking Walker { get { return Hero.GetComponent<Walking>(); } }
-
-    static void Queue(params SMAction[] actions)
-    {
-        foreach (SMAction action in actions)
-            Manager.actionsList.AddLast(action);
-        Manager.ExecVM();
-    }
 
     [Fact]
     public void ActionQueue_InstantKindsRunAtOnce_TimedOnesLater_FullTimeAnimWaits()

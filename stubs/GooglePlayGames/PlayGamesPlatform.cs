@@ -35,9 +35,7 @@ namespace GooglePlayGames
 
     public class PlayGamesScore : IScore
     {
-        public string leaderboardID { get; set; }
-        public long value { get; set; }
-        public DateTime date { get; private set; } = DateTime.Now;
+        public long value;
         public string formattedValue { get { return value.ToString(); } }
         public string userID { get; set; }
         public int rank { get; set; }
@@ -80,12 +78,7 @@ namespace GooglePlayGames
         public void LoadScores(string leaderboardId, Action<IScore[]> callback)
         {
             long score;
-            if (!best.TryGetValue(leaderboardId, out score))
-            {
-                callback(new IScore[0]);
-                return;
-            }
-            callback(new IScore[] { new PlayGamesScore { leaderboardID = leaderboardId, value = score, userID = localUser.userName, rank = 1 } });
+            callback(best.TryGetValue(leaderboardId, out score) ? new IScore[] { new PlayGamesScore { value = score, userID = localUser.userName, rank = 1 } } : new IScore[0]);
         }
 
         public void ShowLeaderboardUI(string leaderboardId)
