@@ -116,7 +116,7 @@ public class CBSoundManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A sound is stopped only while paused; one still playing is left as is.
+	/// Stops a sound that is playing or paused.
 	/// </summary>
 	public void Stop(SoundAssetType soundType)
 	{
@@ -127,7 +127,7 @@ public class CBSoundManager : MonoBehaviour
 			return;
 		}
 
-		if (musicControl.audio.paused) {
+		if (musicControl.audio.playing || musicControl.audio.paused) {
 			musicControl.audio.Stop ();
 		}
 	}

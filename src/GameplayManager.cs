@@ -32,6 +32,9 @@ public class GameplayManager : MonoBehaviour {
 	private Coroutine _moveToLoopCoroutine;
 	private Coroutine _sayLoopCoroutine;
 	private Coroutine _moveToCameraCoroutine;
+	private Coroutine _waitingLoopCoroutine;
+	private Coroutine _playStateAnimStartLoopCoroutine;
+	private Coroutine _playStateAnimEndLoopCoroutine;
 
 	public bool UpdateCamera = false;
 	public GameObject Cameras;
@@ -462,7 +465,7 @@ public class GameplayManager : MonoBehaviour {
 	/// <param name="action">Action execute after waiting.</param>
 	private void _wait(AWait action) {
 		// The queue stalls until the timer sets nextAction again. ResetVM can stop the timer.
-		base.StartCoroutine(_waitingLoop(action.waitTime, action));
+		_waitingLoopCoroutine = base.StartCoroutine(_waitingLoop(action.waitTime, action));
 		nextAction = false;
 	}
 
@@ -710,6 +713,7 @@ public class GameplayManager : MonoBehaviour {
 			rotationAction.transform.rotation, 
 			action.bNextAction
 		)));
+		Destroy(rotationAction);
 	}
 	
 	/// <summary>
@@ -943,7 +947,7 @@ public class GameplayManager : MonoBehaviour {
 
 		nextAction = action.bNextAction;
 
-		base.StartCoroutine(_playStateAnimStartLoop(action));
+		_playStateAnimStartLoopCoroutine = base.StartCoroutine(_playStateAnimStartLoop(action));
 	}
 
 	/// <summary>
@@ -967,7 +971,7 @@ public class GameplayManager : MonoBehaviour {
 					animator.SetBool (action.state_name, false);
 					bAnimStarted = true;
 					
-					base.StartCoroutine (_playStateAnimEndLoop (action));
+					_playStateAnimEndLoopCoroutine = base.StartCoroutine (_playStateAnimEndLoop (action));
 				}
 				else if (stateInfo.normalizedTime >= 1f){
 					animator.SetBool (action.state_name, false);
@@ -1364,13 +1368,21 @@ public class GameplayManager : MonoBehaviour {
 			StopCoroutine(_rotateToLoopCoroutine);
 		}
 
-		// Any exception from stopping the named coroutines is ignored so the reset still
+		// Any exception from stopping these coroutines is ignored so the reset still
 		// completes.
 		try {
-			StopCoroutine("_waitingLoop");
-			StopCoroutine("_sayLoop");
-			StopCoroutine("_playStateAnimStartLoop");
-			StopCoroutine("_playStateAnimEndLoop");
+			if (_waitingLoopCoroutine != null) {
+				StopCoroutine(_waitingLoopCoroutine);
+			}
+			if (_sayLoopCoroutine != null) {
+				StopCoroutine(_sayLoopCoroutine);
+			}
+			if (_playStateAnimStartLoopCoroutine != null) {
+				StopCoroutine(_playStateAnimStartLoopCoroutine);
+			}
+			if (_playStateAnimEndLoopCoroutine != null) {
+				StopCoroutine(_playStateAnimEndLoopCoroutine);
+			}
 		} catch(System.Exception)	{
 		}
 	}

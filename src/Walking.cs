@@ -76,6 +76,7 @@ public class Walking : MonoBehaviour
         {
             this.StopCoroutine(this._rotateToLoopCoroutine);
         }
+        this.Stop();
 
         // The helper object is used only to compute the facing.
         GameObject gameObject = new GameObject();
@@ -87,6 +88,7 @@ public class Walking : MonoBehaviour
         gameObject.transform.rotation = Quaternion.Euler(new Vector3(0, gameObject.transform.rotation.eulerAngles.y, 0));
 
         this._rotateToLoopCoroutine = this.StartCoroutine(this.rotateToLoop(gameObject.transform.rotation));
+        Destroy(gameObject);
     }
 
     public void RotateTo(Quaternion rotation)
@@ -100,6 +102,7 @@ public class Walking : MonoBehaviour
         {
             this.StopCoroutine(this._rotateToLoopCoroutine);
         }
+        this.Stop();
 
         this._rotateToLoopCoroutine = this.StartCoroutine(this.rotateToLoop(rotation));
     }

@@ -67,6 +67,7 @@ public class AdventureRulesTest : AdventureTest
         Assert.InRange(Hero.eulerAngles.y, 271f, 359f);
         Run(0.6f);
         Assert.Equal(0f, Mathf.DeltaAngle(0f, Hero.eulerAngles.y), 1);
+        Assert.Null(GameObject.Find("New Game Object"));
         Assert.InRange(Find("Cameras").transform.position.x, 0.1f, 8.5f);
         Assert.Equal(ControlTypes.Full, Manager.currentControl);
         Run(1.5f);
@@ -117,6 +118,16 @@ public class AdventureRulesTest : AdventureTest
         Assert.Equal("not clickable: GamePlayCanvas/InventoryBttn_GO", Do("click GamePlayCanvas/InventoryBttn_GO"));
         Manager.ResetVM();
         Assert.Equal(ControlTypes.Full, Manager.currentControl);
+
+        // A reset wait no longer ends the wait queued after it.
+        Queue(new AWait { waitTime = 1f }, new ASetControl(ControlTypes.Mute));
+        Run(0.5f);
+        Manager.ResetVM();
+        Queue(new AWait { waitTime = 2f }, new ASetControl(ControlTypes.Mute));
+        Run(1f);
+        Assert.Equal(ControlTypes.Full, Manager.currentControl);
+        Run(1.2f);
+        Assert.Equal(ControlTypes.Mute, Manager.currentControl);
     }
 
     [Fact]

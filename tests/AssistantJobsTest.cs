@@ -1,3 +1,4 @@
+using SylaVio.Adventure;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,12 +31,28 @@ public class AssistantJobsTest : HostTest
         Run(1f);
         Assert.Null(Said());
         Assert.False(voice.isPlaying);
+        Assert.True(Find(Assistant).GetComponent<Animator>().GetBool("hide"));
+        Assert.False(Find(Assistant).GetComponent<Animator>().GetBool("show"));
         Assert.DoesNotContain("Exception", log.ToString());
 
         Start(Scenes.Adventure);
         Do("click GamePlayCanvas/assistantButton");
         Run(1f);
         Assert.Null(Said());
+
+        // Without play-once, every press plays all the talks again.
+        Find(Assistant).GetComponent<AssistantTalkStrategy>().playOneTine = false;
+        for (int i = 0; i < 2; i++)
+        {
+            Do("click GamePlayCanvas/assistantButton");
+            Run(1f);
+            Assert.Equal("Привет! Я помогу тебе.", Said());
+            Do("click " + Dialog + "/skip");
+            Run(1f);
+            Do("click " + Dialog + "/skip");
+            Run(1f);
+            Assert.Null(Said());
+        }
     }
 
     [Fact]

@@ -236,6 +236,17 @@ public class CatchJobsTest : HostTest
         Do("click UI/GamePauseCanvas/Sound");
         Assert.Equal("Музыка вкл.", Text("UI/GamePauseCanvas/Music/Label"));
         Assert.Equal(1f, EazyTools.SoundManager.SoundManager.globalSoundsVolume);
+
+        // A playing sound of the given type is paused, or stopped.
+        GameSoundManager sound = Find("GameSoundManager").GetComponent<GameSoundManager>();
+        AudioControls collected = sound.AudioControls[(int)GameSoundManager.SoundAssetType.Collected];
+        sound.PlaySoundFx(GameSoundManager.SoundAssetType.Collected);
+        sound.Pause(GameSoundManager.SoundAssetType.Collected);
+        Assert.True(collected.audio.paused);
+        sound.PlaySoundFx(GameSoundManager.SoundAssetType.Collected);
+        sound.Stop(GameSoundManager.SoundAssetType.Collected);
+        Run(0.1f);
+        Assert.False(collected.audio.playing);
     }
 
     [Fact]

@@ -60,6 +60,12 @@ public class CatchRulesTest : HostTest
         Assert.Equal(1f - 3f + game.GetSpawnTimeTo(), game.GetSpawnTimeFrom(), 4);
 
         game = NewGame();
+        game.DecreaseTimeSpawn();
+        game.RestoreTimeSpawn();
+        Assert.Equal(1f, game.GetSpawnTimeFrom(), 4);
+        Assert.Equal(2f, game.GetSpawnTimeTo(), 4);
+
+        game = NewGame();
         game.SetSpawnTimeFrom(0.54f);
         game.SetSpawnTimeTo(0.93f);
         game.DecreaseTimeSpawn();

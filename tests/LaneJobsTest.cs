@@ -170,6 +170,14 @@ public class LaneJobsTest : HostTest
         Run(0.2f);
         Do("click PauseCanvas(Clone)/Panel/exitButton");
         Run(1f);
+        Assert.True(Find("PauseCanvas(Clone)/ExitPanel").activeSelf);
+        Assert.False(Find("PauseCanvas(Clone)/Panel").activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Do("click PauseCanvas(Clone)/ExitPanel/noButton");
+        Assert.True(Find("PauseCanvas(Clone)/Panel").activeSelf);
+        Do("click PauseCanvas(Clone)/Panel/exitButton");
+        Do("click PauseCanvas(Clone)/ExitPanel/yesButton");
+        Run(1f);
         Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
         Assert.Equal(1f, Time.timeScale);
     }
@@ -202,6 +210,8 @@ public class LaneJobsTest : HostTest
         Assert.Equal("1", Label("GameOverCanvas(Clone)/Panel/scoreValue"));
         Assert.Equal("2", Label("GameOverCanvas(Clone)/Panel/highscoreValue"));
         Do("click GameOverCanvas(Clone)/Panel/exitButton");
+        Assert.True(Find("GameOverCanvas(Clone)/ExitPanel").activeSelf);
+        Do("click GameOverCanvas(Clone)/ExitPanel/yesButton");
         Run(1f);
         Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
     }

@@ -50,7 +50,7 @@ public class LaneRulesTest : HostTest
         Assert.Same(first, map.RemoveTile());
         Assert.Null(map.GetTileAtIndex(0));
         Assert.False(map.IsCellEmpty(new MapPosition(4, 0)));
-        Assert.Throws<NullReferenceException>(() => controller.ClearVehicleTile(0));
+        controller.ClearVehicleTile(0);
         Assert.Equal(3, controller.GetLastTileIndex());
         Assert.Equal(3, controller.CreateTile(CBTile.TileType.grass, CBDirection.left).GetIndex());
         map.RemoveTile();
@@ -88,6 +88,10 @@ public class LaneRulesTest : HostTest
         Assert.Contains(sidewalks, r => r.direction == CBDirection.right);
         Assert.Contains(sidewalks.Skip(1), r => r.direction == CBDirection.left);
         Assert.All(sidewalks.Skip(1), r => Assert.Null(r.mapObjects));
+
+        // Lone roads between sidewalks each turn at random, however many came before.
+        var alternating = Batch(60, Input(CBTile.TileType.roadMiddle, 1f, 0f), Input(CBTile.TileType.sidewalk, 1f, 0f));
+        Assert.Contains(alternating.Skip(3), r => r.tileType == CBTile.TileType.roadTop && r.direction == CBDirection.left);
 
         var mixed = Batch(9, Input(CBTile.TileType.grass, 1f, 0f), Input(CBTile.TileType.roadMiddle, 1f, 0f));
         Assert.Null(mixed[0].mapObjects);

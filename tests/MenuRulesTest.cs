@@ -67,6 +67,11 @@ public class MenuRulesTest : HostTest
         Engine.Step(Host.FrameTime);
         Assert.Equal(new[] { "shown", "finished", "closed" }, listener.calls);
         Assert.Contains("onRewardedVideoShown", log.ToString());
+
+        listener.calls.Clear();
+        ads.Show(AdCommercialType.Skippable);
+        Engine.Step(Host.FrameTime);
+        Assert.Equal(new[] { "shown", "finished", "closed" }, listener.calls);
     }
 
     [Fact]

@@ -40,6 +40,7 @@ namespace SylaVio {
 		public void Show() {
 			if (!isLoaded()) {
 				listener.OnAdCommercialFinished();
+				return;
 			}
 			Appodeal.show(videoType);
 		}
@@ -114,6 +115,7 @@ namespace SylaVio {
 		public void Show() {
 			if (!isLoaded()) {
 				listener.OnAdCommercialFinished();
+				return;
 			}
 			Appodeal.show(videoType);
 		}
@@ -142,7 +144,7 @@ namespace SylaVio {
 
 		public void onSkippableVideoClosed()
 		{
-			listener.OnAdCommercialLoaded();
+			listener.OnAdCommercialClosed();
 		}
 
 		#endregion

@@ -221,12 +221,12 @@ namespace SylaVio{
                 spawnTimeDecrease = defaultSpawnTimeDecrease / currentFactorDivider;
             }
 
-            var nextFrom = spawnTimeFrom - spawnTimeDecrease;
+            var nextFrom = spawnTimeFrom + spawnTimeDecrease;
 
             if(spawnTimeFromMin < nextFrom)
                 spawnTimeFrom = nextFrom;
 
-            var nextTo = spawnTimeTo - spawnTimeDecrease;
+            var nextTo = spawnTimeTo + spawnTimeDecrease;
 
             if(spawnTimeToMin < nextTo)
                 spawnTimeTo = nextTo;

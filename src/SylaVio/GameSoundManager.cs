@@ -181,9 +181,9 @@ namespace SylaVio
         }
 
         public void Pause(SoundAssetType soundType){
-            int index = (int) SoundAssetType.StartMusic;
+            int index = (int) soundType;
             var control = this.AudioControls[index];
-            if(control.audio != null && control.audio.paused){
+            if(control.audio != null && !control.audio.paused){
             control.audio.Pause();
         }
         }
@@ -196,7 +196,7 @@ namespace SylaVio
         public void Stop(SoundAssetType soundType){
             int index = (int) soundType;
             var control = this.AudioControls[index];
-            if(control.audio != null && control.audio.paused){
+            if(control.audio != null && (control.audio.playing || control.audio.paused)){
             control.audio.Stop();
         }
         }

@@ -64,6 +64,8 @@ namespace SylaVio
 
         private void FixedUpdate()
         {
+            if (pause) { return; }
+
             // Grounded state
             bool _grounded = Physics2D.OverlapCircle(groundTransform.position, groundRadius, groundLayer);
 
@@ -227,6 +229,7 @@ namespace SylaVio
         public void OnSpawn(SpawnerDelegate delegator)
         {
             this.delegator = delegator;
+            this.damaged = false;
         }
 
         #endregion

@@ -25,7 +25,8 @@ namespace SylaVio
 
 			this.listeners = new CollectListener[this.listenerObject.Length];
 			for(int i = 0; i < this.listenerObject.Length; i++) {
-				// Objects without a CollectListener leave null entries in the array.
+				// Objects without a CollectListener leave null entries in the array; trigger entries
+				// skip them.
 				this.listeners[i] = this.listenerObject[i].GetComponent(typeof(CollectListener)) as CollectListener;	
 			}
 		}
@@ -38,6 +39,7 @@ namespace SylaVio
 			}
 
             foreach (CollectListener cListener in this.listeners) {
+				if(cListener == null) { continue; }
 			    cListener.OnObjectWasCollected(other.gameObject);
             }
 		}

@@ -51,9 +51,9 @@ namespace SylaVio
 									}
 								}
 							}
-							catch(Exception)
+							catch(Exception e)
 							{
-
+								listener.OnVideoLoadInvalid(e.Message);
 							}
 							// Runs after every reply, including after LoadVideoList has already
 							// reported end, so a listener can see end twice.

@@ -14,6 +14,7 @@ namespace SylaVio.Adventure
 		private IDisposable skipDisposable;
 		private IDisposable dialogTextDisposable;
 		private StateMachine stateMachine;
+		private Coroutine stateMachineCoroutine;
 
 		/// <summary>
 		/// Old subscriptions are disposed first so repeated calls do not stack button or text
@@ -47,8 +48,11 @@ namespace SylaVio.Adventure
 
 			stateMachine = new StateMachine(firstState);
 			// The coroutine is tied to this MonoBehaviour and stops if it is disabled or
-			// destroyed.
-			StartCoroutine (stateMachine.Execute().GetEnumerator());
+			// destroyed, or when a new assistant is set.
+			if (stateMachineCoroutine != null) {
+				StopCoroutine (stateMachineCoroutine);
+			}
+			stateMachineCoroutine = StartCoroutine (stateMachine.Execute().GetEnumerator());
 		}
 
 		public void BeginAssist()

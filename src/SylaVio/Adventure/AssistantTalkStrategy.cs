@@ -8,9 +8,10 @@ namespace SylaVio.Adventure
 
 		/// <summary>
 		/// The hidden state is pushed first so the presenter pops it as the initial state. Talks
-		/// follow in array order.
+		/// follow in array order. Each run gets a new assistant, so a strategy played more than
+		/// once has all its talks again.
 		/// </summary>
-		private void Start () {
+		protected override void CreateAssistant () {
 			assistent = new AssistantImpl();
 			var gameObject = presenter.gameObject;
 			assistent.PushState(new HiddenAssistantState(assistent, gameObject));	

@@ -42,13 +42,13 @@ namespace SylaVio.Adventure
 					// Ignores the notification that reports this state itself.
 					if (state == this) return;
 					// A null state means the queue is exhausted. Non-hidden states switch straight
-					// to a fresh hidden state.
+					// to a fresh hidden state; a hidden state stays as it is.
 					if (state == null && this.GetType() != typeof (HiddenAssistantState)) {
 						var transition = new SimpleTransition();
 						var hiddenState = new HiddenAssistantState(assistant, gameObject);
 						var eventArgs = new StateBeginExitEventArgs(hiddenState, transition);
 						OnBeginExit(this, eventArgs);
-					} else {
+					} else if (state != null) {
 						// Moving to a queued state waits 0.5 s through a delayed transition.
 						var transition = new DelayedTransition(0.5f);
 						var eventArgs = new StateBeginExitEventArgs(state, transition);

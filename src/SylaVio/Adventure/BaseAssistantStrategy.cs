@@ -32,10 +32,16 @@ namespace SylaVio.Adventure
 				PlayerPrefs.SetString("AssistantStrategy"+ name +"Played", "Y");
 			}
 
+			CreateAssistant();
 			presenter.SetAssistant(assistent);
 			presenter.BeginAssist();
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Fills assistent with the states of one run.
+		/// </summary>
+		protected abstract void CreateAssistant();
 	}
 }

@@ -158,8 +158,8 @@ namespace SylaVio.CameTheBox
                 return;
             }
             int playerIndex = player.GetIndex ();
-            // A neighbouring lane may already be removed or not yet generated; GetTileAtIndex then
-            // returns null and the resulting exception is logged and skipped.
+            // A neighbouring lane may already be removed or not yet generated; ClearVehicleTile then
+            // skips it, and the other lanes are still cleared.
             try {
                 mapController.ClearVehicleTile (playerIndex - 1);
                 mapController.ClearVehicleTile (playerIndex);

@@ -23,12 +23,11 @@ namespace SylaVio.CameTheBox
         }
 
         /// <summary>
-        /// Throws when no tile holds this index, because GetTileAtIndex returns null; callers catch
-        /// this.
+        /// Does nothing when no tile holds this index, because GetTileAtIndex returns null.
         /// </summary>
         public void ClearVehicleTile(int index) {
             CBTile tile = map.GetTileAtIndex(index);
-            if (tile.IsVehicleTitle())
+            if (tile != null && tile.IsVehicleTitle())
             {
                 map.ClearMapObjects(tile);
             }

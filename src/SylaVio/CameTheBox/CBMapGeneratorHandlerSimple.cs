@@ -45,6 +45,7 @@ namespace SylaVio.CameTheBox
 					var sidewalk = delayedQueue [i];
 					sidewalk.direction = this.GetRandomDirection();
 					delayedQueue [i] = sidewalk;
+					roadLength = 0;
 				} else if (delayedQueue [i].tileType == CBTile.TileType.roadMiddle) {
 					roadLength += 1;
 					

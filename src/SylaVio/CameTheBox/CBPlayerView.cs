@@ -124,7 +124,7 @@ namespace SylaVio.CameTheBox
 
                 Vector2 direction = (vehiclePosition - playerPosition).normalized;
 
-                if (direction.x > direction.y){
+                if (Mathf.Abs(direction.x) > Mathf.Abs(direction.y)){
                     if (direction.x > 0f) {
                         deadDirection = CBDirection.right;
                     } else {

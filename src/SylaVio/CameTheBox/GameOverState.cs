@@ -118,11 +118,11 @@ namespace SylaVio.CameTheBox
 		}
 
 		/// <summary>
-		/// Goes straight to the menu, with no confirmation panel.
+		/// Hides the main panel and shows the exit confirmation.
 		/// </summary>
 		private void ExitButtonHandler() {
-			this.soundManager.StopAll ();
-			this.sceneManager.LoadScene("MenuScene", true);
+			this.menuPanelGO.SetActive (false);
+			this.exitPanelGO.SetActive (true);
 		}
 
 		private void LeaderboardButtonHandler() {

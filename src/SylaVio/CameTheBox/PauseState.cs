@@ -110,10 +110,8 @@ namespace SylaVio.CameTheBox
 		}
 
 		private void ExitButtonHandler() {
-			Time.timeScale = 1f;
-			this.soundManager.StopAll ();
-			var common = Common.Instance;
-			common.GetSceneManager().LoadScene("MenuScene", true);
+			this.menuPanelGO.SetActive (false);
+			this.exitPanelGO.SetActive (true);
 		}
 
 		private void ConformExitButtonHandler() {
