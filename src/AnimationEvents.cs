@@ -42,8 +42,8 @@ public class AnimationEvents : MonoBehaviour {
 	{
 		if (musorka_flipping) {
 			GameObject musorka = GameObject.Find("musorka_parent_offset/musorka");
-			var Animator = musorka.GetComponent<Animator>();
-			Animator.SetBool("flipped_idle", true);
+			var animator = musorka.GetComponent<Animator>();
+			animator.SetBool("flipped_idle", true);
 		}
 	}
 
@@ -87,8 +87,8 @@ public class AnimationEvents : MonoBehaviour {
 		mainAudioSource.Play();
 
 		GameObject musorka = GameObject.Find("musorka_parent_offset/musorka");
-		var Animator = musorka.GetComponent<Animator>();
-		Animator.SetBool("musorka_flipping", true);
+		var animator = musorka.GetComponent<Animator>();
+		animator.SetBool("musorka_flipping", true);
 		musorka_flipping = true;
 	}
 

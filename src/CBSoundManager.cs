@@ -78,35 +78,35 @@ public class CBSoundManager : MonoBehaviour
     /// </summary>
     public void PlaySoundFx(SoundAssetType soundType)
     {
-		int num = (int)soundType;
-		AudioControls musicControl = AudioControls [num];
+		int index = (int)soundType;
+		AudioControls control = AudioControls [index];
 
-		int id = SoundManager.PlaySound (musicControl.audioclip, 1);
-			AudioControls [num].audio = SoundManager.GetAudio (id);
+		int id = SoundManager.PlaySound (control.audioclip, 1);
+			AudioControls [index].audio = SoundManager.GetAudio (id);
 		
     }
 
 	public void PlayUISound(SoundAssetType soundType)
 	{
-		int num = (int)soundType;
-		AudioControls musicControl = AudioControls [num];
+		int index = (int)soundType;
+		AudioControls control = AudioControls [index];
 
-		int id = SoundManager.PlayUISound (musicControl.audioclip);
-		AudioControls [num].audio = SoundManager.GetAudio (id);
+		int id = SoundManager.PlayUISound (control.audioclip);
+		AudioControls [index].audio = SoundManager.GetAudio (id);
 
 	}
 
 	public void Pause(SoundAssetType soundType)
 	{
-		int num = (int)soundType;
-		AudioControls musicControl = AudioControls [num];
+		int index = (int)soundType;
+		AudioControls control = AudioControls [index];
 
-		if (musicControl.audio == null) {
+		if (control.audio == null) {
 			return;
 		}
 
-		if (!musicControl.audio.paused) {
-			musicControl.audio.Pause ();
+		if (!control.audio.paused) {
+			control.audio.Pause ();
 		}
 	}
 
@@ -120,15 +120,15 @@ public class CBSoundManager : MonoBehaviour
 	/// </summary>
 	public void Stop(SoundAssetType soundType)
 	{
-		int num = (int)soundType;
-		AudioControls musicControl = AudioControls [num];
+		int index = (int)soundType;
+		AudioControls control = AudioControls [index];
 
-		if (musicControl.audio == null) {
+		if (control.audio == null) {
 			return;
 		}
 
-		if (musicControl.audio.playing || musicControl.audio.paused) {
-			musicControl.audio.Stop ();
+		if (control.audio.playing || control.audio.paused) {
+			control.audio.Stop ();
 		}
 	}
 

@@ -28,7 +28,7 @@ public class FilmScript : MonoBehaviour
     {
         UnityEngine.UI.Image colorImg = GetComponent<UnityEngine.UI.Image>();
         colorImg.color -= new Color(0, 0, 0, Time.deltaTime * 0.5f);
-        if (GetComponent<UnityEngine.UI.Image>().color.a <= 0)
+        if (colorImg.color.a <= 0)
         {
             
             gameObject.SetActive(false);

@@ -296,7 +296,7 @@ public class GameplayManager : MonoBehaviour {
 				var talkAction = (ATalk)currentAction;
 				
 				if (talkAction.bCanSkip) {
-					abortAction = _sayDone((ATalk)currentAction);
+					abortAction = _sayDone(talkAction);
 				}
 			}
 		}
@@ -465,7 +465,7 @@ public class GameplayManager : MonoBehaviour {
 	/// <param name="action">Action execute after waiting.</param>
 	private void _wait(AWait action) {
 		// The queue stalls until the timer sets nextAction again. ResetVM can stop the timer.
-		_waitingLoopCoroutine = base.StartCoroutine(_waitingLoop(action.waitTime, action));
+		_waitingLoopCoroutine = StartCoroutine(_waitingLoop(action.waitTime, action));
 		nextAction = false;
 	}
 
@@ -492,7 +492,7 @@ public class GameplayManager : MonoBehaviour {
 		// changes the action's stored destination.
 		action.destination.x = ClampCameraX(action.destination.x);
 		nextAction = action.bNextAction;
-		_moveToCameraCoroutine = base.StartCoroutine(_moveToCameraLoop(action));
+		_moveToCameraCoroutine = StartCoroutine(_moveToCameraLoop(action));
 	}
 	
 	/// <summary>
@@ -567,7 +567,7 @@ public class GameplayManager : MonoBehaviour {
 		}
 
 		// disable idle sp anim
-		Animator animator = action.character.GetComponent<Animator>() as Animator;
+		Animator animator = action.character.GetComponent<Animator>();
 		
 		if (animator != null) {
 			animator.SetBool("sp_idle", false);
@@ -579,7 +579,7 @@ public class GameplayManager : MonoBehaviour {
 		// false, the queue waits for arrival, or for the end of the rotation if bRotate is set.
 		nextAction = action.bNextAction;
 
-		_moveToLoopCoroutine = base.StartCoroutine(_moveToLoop(action));
+		_moveToLoopCoroutine = StartCoroutine(_moveToLoop(action));
 	}
 	
 	/// <summary>
@@ -689,7 +689,7 @@ public class GameplayManager : MonoBehaviour {
 		}
 
 		// disable idle sp anim
-		Animator animator = action.character.GetComponent<Animator>() as Animator;
+		Animator animator = action.character.GetComponent<Animator>();
 		
 		if (animator != null) {
 			animator.SetBool("sp_idle", false);
@@ -708,7 +708,7 @@ public class GameplayManager : MonoBehaviour {
 		
 		nextAction = action.bNextAction;
 		
-		_rotateToLoopCoroutine = base.StartCoroutine(_rotateToLoop(new ARotateTo(
+		_rotateToLoopCoroutine = StartCoroutine(_rotateToLoop(new ARotateTo(
 			action.character, 
 			rotationAction.transform.rotation, 
 			action.bNextAction
@@ -730,7 +730,7 @@ public class GameplayManager : MonoBehaviour {
 		}
 
 		// disable idle sp anim
-		Animator animator = action.character.GetComponent<Animator>() as Animator;
+		Animator animator = action.character.GetComponent<Animator>();
 		
 		if (animator != null) {
 			animator.SetBool("sp_idle", false);
@@ -739,7 +739,7 @@ public class GameplayManager : MonoBehaviour {
 
 
 		nextAction = action.bNextAction;
-		_rotateToLoopCoroutine = base.StartCoroutine(_rotateToLoop(action));
+		_rotateToLoopCoroutine = StartCoroutine(_rotateToLoop(action));
 	}
 	
 	/// <summary>
@@ -823,7 +823,7 @@ public class GameplayManager : MonoBehaviour {
 	/// <param name="action">Action containing character and speech.</param>
 	public void _talk(ATalk action, bool canRestart = true) {
 		// set talk animation
-		Animator animator = action.character.GetComponent<Animator>() as Animator;
+		Animator animator = action.character.GetComponent<Animator>();
 		
 		if (animator != null) {
 			animator.SetBool("sp_idle", false);
@@ -859,7 +859,7 @@ public class GameplayManager : MonoBehaviour {
 		nextAction = action.bNextAction;
 		
 		// The talk ends after the clip length, not when the audio source stops.
-		_sayLoopCoroutine = base.StartCoroutine(_sayLoop(clipLength, action));
+		_sayLoopCoroutine = StartCoroutine(_sayLoop(clipLength, action));
 	}
 
 	// talk animation loop
@@ -885,7 +885,7 @@ public class GameplayManager : MonoBehaviour {
 		}
 
 		// stop talk animation
-		Animator animator = action.character.GetComponent<Animator>() as Animator;
+		Animator animator = action.character.GetComponent<Animator>();
 		
 		// The phrase is recorded in saidPhrases only when the talk animation was used and an
 		// animator exists.
@@ -916,7 +916,7 @@ public class GameplayManager : MonoBehaviour {
 	/// </summary>
 	/// <param name="action">Action containing character state and state name.</param>
 	public void _setAnimState(ASetAnimState action) {
-		Animator animator = action.character.GetComponent<Animator>() as Animator;
+		Animator animator = action.character.GetComponent<Animator>();
 		
 		// The character must have an Animator, or this throws.
 		animator.SetBool(action.state_name, action.state);
@@ -931,7 +931,7 @@ public class GameplayManager : MonoBehaviour {
 	/// </summary>
 	/// <param name="action">Action containing character sate state name and final state name.</param>
 	public void _playStateAnim(APlayStateAnim action)	{
-		Animator animator = action.character.GetComponent<Animator>() as Animator;
+		Animator animator = action.character.GetComponent<Animator>();
 		
 		// The bool parameter and the animator state must share the same name, because the loops
 		// below match state_name against the state's short name hash on layer 0.
@@ -947,14 +947,14 @@ public class GameplayManager : MonoBehaviour {
 
 		nextAction = action.bNextAction;
 
-		_playStateAnimStartLoopCoroutine = base.StartCoroutine(_playStateAnimStartLoop(action));
+		_playStateAnimStartLoopCoroutine = StartCoroutine(_playStateAnimStartLoop(action));
 	}
 
 	/// <summary>
 	/// Check if sate animation has started and stops it.
 	/// </summary>
 	private IEnumerator _playStateAnimStartLoop(APlayStateAnim action) {
-		Animator animator = action.character.GetComponent<Animator>() as Animator;
+		Animator animator = action.character.GetComponent<Animator>();
 
 		int finalAnimState = Animator.StringToHash (action.state_name);
 
@@ -971,7 +971,7 @@ public class GameplayManager : MonoBehaviour {
 					animator.SetBool (action.state_name, false);
 					bAnimStarted = true;
 					
-					_playStateAnimEndLoopCoroutine = base.StartCoroutine (_playStateAnimEndLoop (action));
+					_playStateAnimEndLoopCoroutine = StartCoroutine (_playStateAnimEndLoop (action));
 				}
 				else if (stateInfo.normalizedTime >= 1f){
 					animator.SetBool (action.state_name, false);
@@ -991,7 +991,7 @@ public class GameplayManager : MonoBehaviour {
 	/// Waits till state animation ended
 	/// </summary>
 	private IEnumerator _playStateAnimEndLoop(APlayStateAnim action) {
-		Animator animator = action.character.GetComponent<Animator>() as Animator;
+		Animator animator = action.character.GetComponent<Animator>();
 	
 		var bAnimEnded = false;
 
@@ -1227,8 +1227,6 @@ public class GameplayManager : MonoBehaviour {
 			return;
 		}
 
-		var gameplayManager = GameObject.Find("GameplayManager").GetComponent<GameplayManager>();
-
 	    // Saves only when the app goes to the background, not when it resumes.
 	    if (pauseStatus == true && currentControl == ControlTypes.Full 
 	       && gameplayHandlers.arbuzState != ArbuzState.DergitPalych
@@ -1255,8 +1253,6 @@ public class GameplayManager : MonoBehaviour {
 			return;
 		}
 
-		var gameplayManager = GameObject.Find("GameplayManager").GetComponent<GameplayManager>();
-		
 		if (currentControl == ControlTypes.Full 
 		    && gameplayHandlers.arbuzState != ArbuzState.DergitPalych
 		    && gameplayHandlers.prodavshicaState != ProdavshicaState.GoniaetGolybei) {

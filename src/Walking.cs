@@ -79,16 +79,16 @@ public class Walking : MonoBehaviour
         this.Stop();
 
         // The helper object is used only to compute the facing.
-        GameObject gameObject = new GameObject();
+        GameObject helper = new GameObject();
 
-        gameObject.transform.position = this.transform.position;
-        gameObject.transform.rotation = this.transform.rotation;
-        gameObject.transform.LookAt(target);
+        helper.transform.position = this.transform.position;
+        helper.transform.rotation = this.transform.rotation;
+        helper.transform.LookAt(target);
         // Pitch and roll are dropped so the character never tilts.
-        gameObject.transform.rotation = Quaternion.Euler(new Vector3(0, gameObject.transform.rotation.eulerAngles.y, 0));
+        helper.transform.rotation = Quaternion.Euler(new Vector3(0, helper.transform.rotation.eulerAngles.y, 0));
 
-        this._rotateToLoopCoroutine = this.StartCoroutine(this.rotateToLoop(gameObject.transform.rotation));
-        Destroy(gameObject);
+        this._rotateToLoopCoroutine = this.StartCoroutine(this.rotateToLoop(helper.transform.rotation));
+        Destroy(helper);
     }
 
     public void RotateTo(Quaternion rotation)
