@@ -39,12 +39,12 @@ namespace SylaVio
 
             try
             {
-                AdCommercialHandler nonSikippableHandler = new AppodealNonSkipCommercialHandler(appKey, this);
-                AdCommercialHandler sikippableHandler = new AppodealSkipCommercialHandler(appKey, this);
+                AdCommercialHandler nonSkippableHandler = new AppodealNonSkipCommercialHandler(appKey, this);
+                AdCommercialHandler skippableHandler = new AppodealSkipCommercialHandler(appKey, this);
 
                 adCommercial = new AdCommercialImpl();
-                adCommercial.AddHandler(AdCommercialType.NonSkippable, nonSikippableHandler);
-                adCommercial.AddHandler(AdCommercialType.Skippable, sikippableHandler);
+                adCommercial.AddHandler(AdCommercialType.NonSkippable, nonSkippableHandler);
+                adCommercial.AddHandler(AdCommercialType.Skippable, skippableHandler);
                 adCommercial.Init();
             }
             catch(Exception e)

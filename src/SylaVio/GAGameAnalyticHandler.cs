@@ -31,9 +31,9 @@ namespace SylaVio
             googleAnalytics.LogScreen(screenName);
         }
 
-        public void LogEvent(string category, string action, string desctiption, long value)
+        public void LogEvent(string category, string action, string description, long value)
         {
-            googleAnalytics.LogEvent(category, action, desctiption, value);
+            googleAnalytics.LogEvent(category, action, description, value);
         }
     }
 }

@@ -38,13 +38,13 @@ namespace SylaVio{
 
         private int factorDivider = 5;
         private int decreaseAmount = 8;
-        private int decreseFactorDivider = 2;
+        private int decreaseAmountStep = 2;
 
         private int spawnedItems = 0;
-        private int lastSpawEvent = 0;
+        private int lastSpawnEvent = 0;
 
         private int possibleResurrectTimes = 3;
-        private int availableresurrectTimes = 3;
+        private int availableResurrectTimes = 3;
 
         private GameState state;
         private int eventScoreAmount = 100;
@@ -56,10 +56,10 @@ namespace SylaVio{
         public int GetAvailableResurrectTimes(){
             // With 3 possible and 3 available this returns 1, and after one revive it returns 2,
             // which is the number of the next revive.
-            return (possibleResurrectTimes - availableresurrectTimes)+1;
+            return (possibleResurrectTimes - availableResurrectTimes)+1;
         }
         public bool canResurrect(){
-            return availableresurrectTimes > 0;
+            return availableResurrectTimes > 0;
         }
         /// <summary>
         /// This does not check canResurrect itself, so callers check it first. Lives go to exactly
@@ -67,7 +67,7 @@ namespace SylaVio{
         /// </summary>
         public void Resurrect(){
             lives = 1;
-            availableresurrectTimes--;
+            availableResurrectTimes--;
         }
 
 
@@ -185,7 +185,7 @@ namespace SylaVio{
 
             if(decreaseCurrentAmount >= decreaseAmount)
             {
-                decreaseAmount += decreseFactorDivider;
+                decreaseAmount += decreaseAmountStep;
 
                 if(currentFactorDivider == 1)
                     currentFactorDivider = factorDivider;
@@ -211,7 +211,7 @@ namespace SylaVio{
 
         public void RestoreTimeSpawn(){
             if(decreaseCurrentAmount == 0){
-                decreaseAmount -= decreseFactorDivider;
+                decreaseAmount -= decreaseAmountStep;
 
                 if(currentFactorDivider == 5)
                     currentFactorDivider = 1;
@@ -251,7 +251,7 @@ namespace SylaVio{
               if(next > 4)
                 return false;
              
-             if(score <= lastSpawEvent)
+             if(score <= lastSpawnEvent)
                 return false;
                 return true;
         }
@@ -264,14 +264,14 @@ namespace SylaVio{
              if(score == 0)
                 return false;
              
-             if(score <= lastSpawEvent)
+             if(score <= lastSpawnEvent)
                 return false;
                 
            
 
              // Recording the score makes this a one-shot check, so a second call at the same score
              // returns false.
-             lastSpawEvent = score;
+             lastSpawnEvent = score;
 
 
              return true;

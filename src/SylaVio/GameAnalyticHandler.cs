@@ -5,6 +5,6 @@ namespace SylaVio
         void StartSession();
         void EndSession();
         void LogScreen(string screenName);
-        void LogEvent(string category, string action, string desctiption, long value);
+        void LogEvent(string category, string action, string description, long value);
     }
 }

@@ -39,9 +39,9 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
 
         private Transform previousSpawnPoint;
 
-        private Transform blocketSpawnPoint;
+        private Transform ratBlockedSpawnPoint;
 
-        private Transform blocketSpawnPoint1;
+        private Transform eventBlockedSpawnPoint;
 
         public Transform topRightSpawnPoint;
 
@@ -50,7 +50,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
         
         private AdCommercial adCommercial;
 
-        private List<Pausable> pausbles;
+        private List<Pausable> pausables;
 
         private List<ScoreListener> scoreListeners;
 
@@ -129,16 +129,16 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
             this.playerController.Hide();
 
             // Listeners are gathered once here; objects created later are not in these lists,
-            // which is why spawned items are added to pausbles in SpawnObject.
-            this.pausbles = InterfaceHelper.FindObjects<Pausable>() as List<Pausable>;
-            this.scoreListeners = InterfaceHelper.FindObjects<ScoreListener>() as List<ScoreListener>;
+            // which is why spawned items are added to pausables in SpawnObject.
+            this.pausables = InterfaceHelper.FindObjects<Pausable>();
+            this.scoreListeners = InterfaceHelper.FindObjects<ScoreListener>();
             
-            this.liveListeners = InterfaceHelper.FindObjects<LiveListener>() as List<LiveListener>;
+            this.liveListeners = InterfaceHelper.FindObjects<LiveListener>();
 
             
             // Everything starts paused; nothing moves until a start or resume coroutine unpauses
             // it.
-            foreach(Pausable pausable in this.pausbles){
+            foreach(Pausable pausable in this.pausables){
                 pausable.SetPause();
             }
 
@@ -212,7 +212,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
 
             
             // Pooled objects may have been destroyed, so null entries are skipped.
-            foreach(Pausable pausable in this.pausbles){
+            foreach(Pausable pausable in this.pausables){
                 if(pausable != null){
                     pausable.SetPause();
                 }
@@ -255,7 +255,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
 
             this.game.SetState(GameState.GamePause);
             NotificationCenter.DefaultCenter().PostNotification(this, Game.GAME_PAUSE_EVENT);
-                foreach(Pausable pausable in this.pausbles){
+                foreach(Pausable pausable in this.pausables){
                     if(pausable != null){
                         pausable.SetPause();
                     }
@@ -277,7 +277,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
 
             this.game.SetState(GameState.PreGameOver);
             NotificationCenter.DefaultCenter().PostNotification(this, Game.GAME_PAUSE_EVENT);
-            foreach(Pausable pausable in this.pausbles){
+            foreach(Pausable pausable in this.pausables){
                 if(pausable != null){
                     pausable.SetPause();
                 }
@@ -330,7 +330,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
             this.game.SetState(GameState.GamePlay);
             this.soundManager.PlayMusic();
             NotificationCenter.DefaultCenter().PostNotification(this, Game.GAME_UNPAUSE_EVENT);
-            foreach(Pausable pausable in this.pausbles){
+            foreach(Pausable pausable in this.pausables){
                 if(pausable != null){
                     pausable.SetUnpause();
                 }
@@ -339,7 +339,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
 
         /// <summary>
         /// First start sequence: countdown, intro sounds, then music; play state is set only after
-        /// about 8.5 s of waits (1+1+1+2+3.5+1 = 9.5 s total including the last second).
+        /// 9.5 s of waits (1+1+1+2+3.5+1).
         /// </summary>
         private IEnumerator EnableGamePlay(){
         
@@ -386,7 +386,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
             
             NotificationCenter.DefaultCenter().PostNotification(this, Game.GAME_UNPAUSE_EVENT);
             
-            foreach(Pausable pausable in this.pausbles){
+            foreach(Pausable pausable in this.pausables){
                 if(pausable != null){
                     pausable.SetUnpause();
                 }
@@ -406,8 +406,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
 
             if(this.game.GetState() != GameState.GamePlay) { return; }
 
-            IEnumerator spawnCorutine = SpawnObject(spawner.GetName(), spawner.GetFrequencies(), spawnPointTransform);
-            StartCoroutine(spawnCorutine);
+            StartCoroutine(SpawnObject(spawner.GetName(), spawner.GetFrequencies(), spawnPointTransform));
         }
 
         public void DespawnObject(Spawner spawner, Transform objectTransfrom){
@@ -449,12 +448,12 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
         /// </summary>
         public bool CanUseSpawnPoint(Spawner spawner, Transform pointTransform){
 
-            if(this.blocketSpawnPoint == pointTransform){
+            if(this.ratBlockedSpawnPoint == pointTransform){
                 return false;
             }
 
             
-            if(this.blocketSpawnPoint1 == pointTransform){
+            if(this.eventBlockedSpawnPoint == pointTransform){
                 return false;
             }
 
@@ -475,9 +474,9 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
             // A rat blocks its spawn point for 2 s before it actually appears, keeping other
             // spawns off that point.
             if(name =="RatPool"){
-                this.blocketSpawnPoint = spawnPointTransform;
+                this.ratBlockedSpawnPoint = spawnPointTransform;
                 yield return new WaitForSeconds(2f);
-                this.blocketSpawnPoint = null;
+                this.ratBlockedSpawnPoint = null;
             }
             int index = RandomFromDistribution.RandomChoiceFollowingDistribution(frequencies);
 
@@ -508,8 +507,8 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
             // Registered so later pause and resume calls reach pooled items too; Contains prevents
             // duplicates when a pooled item is respawned.
             var pausable = spawnedItem.gameObject.GetComponent(typeof(Pausable)) as Pausable;
-            if(!this.pausbles.Contains(pausable)){
-                 this.pausbles.Add(pausable);
+            if(!this.pausables.Contains(pausable)){
+                 this.pausables.Add(pausable);
             }
 
             var spawnable = spawnedItem.gameObject.GetComponent(typeof(Spawnable)) as Spawnable;
@@ -522,9 +521,9 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
                 holder.SetSoundListener(this);
             }
 
-            var scoreItem_ = spawnedItem.gameObject.GetComponent(typeof(ScoreItem)) as ScoreItem;
+            var spawnedScoreItem = spawnedItem.gameObject.GetComponent(typeof(ScoreItem)) as ScoreItem;
             // Only score items count towards difficulty and the bird and rat thresholds.
-            if(scoreItem_ != null){
+            if(spawnedScoreItem != null){
                 IncreaseSpawnItems();
             }
             
@@ -537,11 +536,10 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
         /// 1).
         /// </summary>
         private Vector3 GetTransform(Vector3 source, Vector3 dest){
-            Vector3 output = new Vector3(
+            return new Vector3(
             Mathf.Sign(source.x) * Mathf.Abs(dest.x), 
             Mathf.Sign(source.y) * Mathf.Abs(dest.y), 
             Mathf.Sign(source.z) * Mathf.Abs(dest.z));
-            return output;
         }
 
         public void DespawnObject(string name, Transform objectTransfrom){
@@ -565,8 +563,8 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
             
             // Blocks the top-right spawn point ahead of the event; it is released 3.7 s after the
             // event fires.
-            if(this.game.IsPreEventState() && this.blocketSpawnPoint1 == null){
-                this.blocketSpawnPoint1 = this.topRightSpawnPoint;
+            if(this.game.IsPreEventState() && this.eventBlockedSpawnPoint == null){
+                this.eventBlockedSpawnPoint = this.topRightSpawnPoint;
             }
 
             if(this.game.CanShowSpawnEvent()){
@@ -576,7 +574,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
                 this.soundManager.PlaySoundFxRandom(GameSoundManager.SoundAssetType.Palich1, GameSoundManager.SoundAssetType.Palich3);
 
                 yield return new WaitForSeconds (3.5f);
-                this.blocketSpawnPoint1 = null;
+                this.eventBlockedSpawnPoint = null;
             }
         }
 
@@ -612,7 +610,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
                 var litterItem = _gameObject.GetComponent<LitterItem>();
                 if(litterItem != null){
                     if(this.game.GetState() == GameState.GamePlay){
-                        StartCoroutine("DecreseLive");
+                        StartCoroutine("DecreaseLive");
                         // Litter costs one life and 5 points; the score reduction is done by the
                         // model.
                         this.game.ReduceScore(5);
@@ -636,7 +634,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
                     // Unlike litter, rat hits are not gated on play state here (the method already
                     // returned if not in play).
                     if(rat != null){
-                        StartCoroutine("DecreseLive");
+                        StartCoroutine("DecreaseLive");
                         this.game.ReduceScore(5);
                         for(int i = 0, len = this.scoreListeners.Count; i < len; ++i){
                             var scoreListener = this.scoreListeners[i];
@@ -665,7 +663,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
             if(scoreItem != null){
 
                 if(this.game.GetState() == GameState.GamePlay){
-                    StartCoroutine("DecreseLive");
+                    StartCoroutine("DecreaseLive");
                     this.soundManager.PlaySoundFx(GameSoundManager.SoundAssetType.BreakObject);
                 }
                 PoolManager.Pools["ScoreItems"].Despawn(gameObject.transform);
@@ -677,8 +675,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
                     
                     if(PoolManager.Pools["ScoreItems"].IsSpawned(litterItem.transform)){
                         
-                        IEnumerator corutine = RemoveLitter(litterItem);
-                        StartCoroutine(corutine);
+                        StartCoroutine(RemoveLitter(litterItem));
 
                     }
                     
@@ -705,7 +702,7 @@ SylaVio.CameTheBox.CBRessurectDelegate, SoundListener, AdCommercialListener, Dam
         /// Runs as a coroutine so the game-over transition can wait gameOverDuration after the last
         /// life is lost.
         /// </summary>
-        private IEnumerator DecreseLive(){
+        private IEnumerator DecreaseLive(){
 
             this.game.DecreaseLive (1);
             foreach(LiveListener listener in this.liveListeners){

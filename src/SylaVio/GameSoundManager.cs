@@ -61,9 +61,8 @@ namespace SylaVio
 
                 var currentStateClip = this.musicAudioControl.GetCurrentStateAudioClip();
 
-                var cloneAudioName = SoundManager.PlayMusic(currentStateClip, 1f, false, true, 0f, 0f, 0f, true);
-                var clip = SoundManager.GetAudio(cloneAudioName);
-                this.musicAudioControl.audio = clip;
+                var id = SoundManager.PlayMusic(currentStateClip, 1f, false, true, 0f, 0f, 0f, true);
+                this.musicAudioControl.audio = SoundManager.GetAudio(id);
             }
         }
 
@@ -76,9 +75,8 @@ namespace SylaVio
             }
 
             var audioClip = this.musicAudioControl.GetStartAudioClip();
-            var cloneAudioName = SoundManager.PlayMusic(audioClip, 1f, false, true, 0f, 0f, 0f, false);
-            var clip = SoundManager.GetAudio(cloneAudioName);
-            this.musicAudioControl.audio = clip; 
+            var id = SoundManager.PlayMusic(audioClip, 1f, false, true, 0f, 0f, 0f, false);
+            this.musicAudioControl.audio = SoundManager.GetAudio(id);
 
         }
 
@@ -90,9 +88,8 @@ namespace SylaVio
             }
            
             var audioClip = this.musicAudioControl.GetStopAudioClip();
-            var cloneAudioName = SoundManager.PlayMusic(audioClip, 1f, false, false, 0f, 0f, -1f, false);
-            var clip = SoundManager.GetAudio(cloneAudioName);
-            this.musicAudioControl.audio = clip;
+            var id = SoundManager.PlayMusic(audioClip, 1f, false, false, 0f, 0f, -1f, false);
+            this.musicAudioControl.audio = SoundManager.GetAudio(id);
         }
 
         public void PlayStartMusic(){
@@ -105,9 +102,8 @@ namespace SylaVio
                 control.audio.Resume();
                 return;
             }
-            var cloneAudioName = SoundManager.PlayMusic(control.audioclip, 1f, true, true, 1f, 2f);
-            var clip = SoundManager.GetAudio(cloneAudioName);
-            this.AudioControls[index].audio = clip;
+            var id = SoundManager.PlayMusic(control.audioclip, 1f, true, true, 1f, 2f);
+            this.AudioControls[index].audio = SoundManager.GetAudio(id);
             
         }
 
@@ -143,8 +139,8 @@ namespace SylaVio
             this.previousReplicIndex = index;
 
             var control = controls[index];
-            var cloneAudioName = SoundManager.PlaySound(control.audioclip, 1f);
-            controls[index].audio = SoundManager.GetAudio(cloneAudioName);
+            var id = SoundManager.PlaySound(control.audioclip, 1f);
+            controls[index].audio = SoundManager.GetAudio(id);
         }
 
         public void PlaySoundFxRandom (SoundAssetType fromType, SoundAssetType toType){
@@ -164,16 +160,16 @@ namespace SylaVio
             // The index must be a valid AudioControls slot; SoundAssetType values map directly to
             // slots.
             var control = this.AudioControls[index];
-            var cloneAudioName = SoundManager.PlaySound(control.audioclip, 1f);
-            this.AudioControls[index].audio = SoundManager.GetAudio(cloneAudioName);
+            var id = SoundManager.PlaySound(control.audioclip, 1f);
+            this.AudioControls[index].audio = SoundManager.GetAudio(id);
         }
 
         public void PlayUISound(SoundAssetType soundType){
             
             int index = (int) soundType;
             var control = this.AudioControls[index];
-            var cloneAudioName = SoundManager.PlayUISound(control.audioclip);
-            this.AudioControls[index].audio = SoundManager.GetAudio(cloneAudioName);
+            var id = SoundManager.PlayUISound(control.audioclip);
+            this.AudioControls[index].audio = SoundManager.GetAudio(id);
         }
 
         public void PlayButtonClick(){

@@ -32,7 +32,7 @@ namespace SylaVio
             foreach(IScore score in scores) {
                 // The row prefab must carry a LeaderBoardItemPresenter. Its scale is forced to one
                 // under the container.
-                GameObject rowObject = Instantiate(this.rowObject, this.container) as GameObject;
+                GameObject rowObject = Instantiate(this.rowObject, this.container);
                 rowObject.transform.localScale = Vector3.one;
 
                 LeaderBoardItemPresenter leaderBoardItemPresenter = rowObject.GetComponent<LeaderBoardItemPresenter>();

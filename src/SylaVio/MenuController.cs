@@ -100,10 +100,10 @@ namespace SylaVio
             }
             else
             {
-                FRSingleton<SocialManager>.Instance.Authenticate((obj) =>
+                FRSingleton<SocialManager>.Instance.Authenticate((success) =>
                 {
                     // If authentication fails, nothing is shown.
-                    if(obj)
+                    if(success)
                     {
                         FRSingleton<SocialManager>.Instance.ShowLeaderboard((LeaderboardType)index);
                     }

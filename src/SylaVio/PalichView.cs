@@ -12,7 +12,7 @@ namespace SylaVio
 
         void Awake()
         {
-            this._animator = base.gameObject.GetComponent <Animator>();
+            this._animator = GetComponent<Animator>();
         }
 
         // Use this for initialization

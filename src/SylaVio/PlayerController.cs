@@ -25,7 +25,7 @@ namespace SylaVio
 
         void Start () {
             player = ScriptableObject.CreateInstance(typeof(Player)) as Player;
-            _animator = (Animator)GetComponent<Animator>();
+            _animator = GetComponent<Animator>();
 
             NotificationCenter.DefaultCenter().AddObserver(this, Game.GAME_PLAY_STATE_CHANGED);
             NotificationCenter.DefaultCenter().AddObserver(this, Game.GAME_OVER_STATE_CHANGED);

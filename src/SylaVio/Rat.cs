@@ -191,7 +191,7 @@ namespace SylaVio
 
         #endregion
 
-        #region Uer interactions
+        #region User interactions
 
         /// <summary>
         /// Despawns into "RatPool" after 3 seconds. OnSpawn must have supplied the delegator before

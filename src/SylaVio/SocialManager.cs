@@ -77,23 +77,23 @@ namespace SylaVio
 
 			LeaderboardType type = holder.GetLeaderboardType ();
 
-			string _leaderboard = leaderboards [type];
+			string leaderboardId = leaderboards [type];
 		
-			PlayGamesPlatform.Instance.ReportScore(value, _leaderboard, callback);
+			PlayGamesPlatform.Instance.ReportScore(value, leaderboardId, callback);
 		}
 
 		/// <summary>
 		/// Does nothing when signed out, as ReportScore.
 		/// </summary>
-		public void LoadScores(LeaderboardType _type, Action<IScore[]> callback)
+		public void LoadScores(LeaderboardType type, Action<IScore[]> callback)
 		{
 			if (!IsAuthenticated())
 			{
 				return;
 			}
 
-			string _leaderboard = leaderboards [_type];
-			PlayGamesPlatform.Instance.LoadScores(_leaderboard, callback);
+			string leaderboardId = leaderboards [type];
+			PlayGamesPlatform.Instance.LoadScores(leaderboardId, callback);
 		}
 
 		public void ShowLeaderboard(LeaderbordTypeHolder holder)
@@ -102,23 +102,23 @@ namespace SylaVio
 			ShowLeaderboard (type);
 		}
 
-		public void ShowLeaderboard(LeaderboardType _type)
+		public void ShowLeaderboard(LeaderboardType type)
 		{
 			if (!IsAuthenticated())
 			{
 				return;
 			}
 
-			_ShowLeaderboard (_type);
+			_ShowLeaderboard (type);
 		}
 
 		/// <summary>
 		/// Has no sign-in check of its own. Callers go through ShowLeaderboard.
 		/// </summary>
-		private void _ShowLeaderboard(LeaderboardType _type)
+		private void _ShowLeaderboard(LeaderboardType type)
 		{
-			string _leaderboard = leaderboards [_type];
-			PlayGamesPlatform.Instance.ShowLeaderboardUI(_leaderboard);
+			string leaderboardId = leaderboards [type];
+			PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboardId);
 		}
 
 	}

@@ -12,14 +12,14 @@ namespace SylaVio
         public string prefabName;
         public List<string> forTag;
 
-        private SpawnerHandler _listener;
+        private SpawnerHandler handler;
 
         private List<float> frequencies;
 
         private void Awake()
         {
-            this._listener = this.listener.GetComponent(typeof(SpawnerHandler)) as SpawnerHandler;
-            if(this._listener == null) {
+            this.handler = this.listener.GetComponent(typeof(SpawnerHandler)) as SpawnerHandler;
+            if(this.handler == null) {
                 throw new UnityException("Spawner listener not found");    
             }
 
@@ -38,7 +38,7 @@ namespace SylaVio
             // point.
             other.transform.rotation = Quaternion.identity;
 
-            this._listener.SpawnObject(this, other.transform);
+            this.handler.SpawnObject(this, other.transform);
         }
 
         #region Spawner implementation

@@ -52,11 +52,11 @@ namespace SylaVio
 		/// The action string becomes the event name. Category, description and value go only as
 		/// parameters.
 		/// </summary>
-		public void LogEvent (string category, string action, string desctiption, long value)
+		public void LogEvent (string category, string action, string description, long value)
 		{
 			Analytics.CustomEvent(action, new Dictionary<string, object>() {
 				{"Category", category},
-				{"Desctiption", desctiption},
+				{"Desctiption", description},
 				{"Value", value}
 				});
 		}

@@ -31,9 +31,9 @@ namespace SylaVio
             this.button.interactable = false;
 
             // Only local z is reset to 0; x and y are kept.
-            var pos = this.transform.transform.localPosition;
+            var pos = this.transform.localPosition;
             pos.z = 0;
-            this.transform.transform.localPosition = pos;
+            this.transform.localPosition = pos;
 
             ObservableWWW.GetWWW(videoItem.GetPicture())
 			             .Subscribe(

@@ -11,7 +11,7 @@ namespace SylaVio.CameTheBox
         /// Both counters start at 3; each revive lowers only the available count.
         /// </summary>
         private int possibleResurrectTimes = 3;
-        private int availableresurrectTimes = 3;
+        private int availableResurrectTimes = 3;
         public ReactiveProperty<PlayerState> stateProperty;
         PlayerStateListener listener;
 
@@ -35,18 +35,18 @@ namespace SylaVio.CameTheBox
         /// 2.
         /// </summary>
         public int GetAvailableResurrectTimes() {
-            return possibleResurrectTimes - availableresurrectTimes + 1;
+            return possibleResurrectTimes - availableResurrectTimes + 1;
         }
 
         public Boolean IsPossibleResurrect ()  {
-            return availableresurrectTimes > 0;
+            return availableResurrectTimes > 0;
         }
 
         /// <summary>
         /// The argument is ignored; every call uses up one revive.
         /// </summary>
         public void SetRessurectValue (Boolean value) {
-            availableresurrectTimes--;
+            availableResurrectTimes--;
         }
 
         public PlayerState GetState ()

@@ -11,7 +11,7 @@ namespace SylaVio.Beardy.Adventure
         private GameSettings settings;
         private AdCommercial adCommercial;
         private GameplayManager gameplayManager;
-        private bool initialated, adCommercialVideoLoaded;
+        private bool initialized, adCommercialVideoLoaded;
 
         void Start()
         {
@@ -59,8 +59,8 @@ namespace SylaVio.Beardy.Adventure
 
         void PlayGame()
         {
-            if (initialated) return;
-            initialated = true;
+            if (initialized) return;
+            initialized = true;
             StartCoroutine(gameplayManager.StartGame());
         }
 
