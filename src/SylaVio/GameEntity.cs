@@ -7,11 +7,6 @@ namespace SylaVio
 
         protected bool pause;
 
-
-        protected GameEntity()
-        {
-        }
-
         /// <summary>
         /// Pause is a flag only; subclasses decide how to honor it.
         /// </summary>

@@ -10,11 +10,6 @@ namespace SylaVio.CameTheBox
 	/// </summary>
 	public class CBBaseView : MonoBehaviour
 	{
-		public CBBaseView ()
-		{
-		}
-
-
 		public virtual void Init()
 		{
 
@@ -36,7 +31,7 @@ namespace SylaVio.CameTheBox
 			int count = PoolManager.Pools [poolName].prefabs.Count;
 			int index = 0;
 			if (count > 1) {
-				index = UnityEngine.Random.Range (0, PoolManager.Pools [poolName].prefabs.Count);
+				index = UnityEngine.Random.Range (0, count);
 			}
 
 			return PoolManager.Pools [poolName].prefabs.Values.ElementAt (index);
@@ -46,23 +41,21 @@ namespace SylaVio.CameTheBox
 		protected Transform CreateObject(string poolName)
 		{
 			Transform prefab = SelectPrefab (poolName);
-			var transform = PoolManager.Pools[poolName].Spawn (prefab);
-			return transform;
+			return PoolManager.Pools[poolName].Spawn (prefab);
 		}
 
 		protected Transform CreateObject(string poolName, Transform prefab)
 		{
-			var transform = PoolManager.Pools[poolName].Spawn (prefab);
-			return transform;
+			return PoolManager.Pools[poolName].Spawn (prefab);
 		}
 
 		/// <summary>
 		/// Despawns only if currently spawned, so a repeat call does nothing.
 		/// </summary>
-		protected void RemoveObject(string poolName, Transform prefab)
+		protected void RemoveObject(string poolName, Transform instance)
 		{
-			if (PoolManager.Pools[poolName].IsSpawned(prefab)) {
-				PoolManager.Pools[poolName].Despawn(prefab);
+			if (PoolManager.Pools[poolName].IsSpawned(instance)) {
+				PoolManager.Pools[poolName].Despawn(instance);
 			}
 		}
 	}

@@ -9,11 +9,7 @@ namespace SylaVio.CameTheBox
 	{
 		private CBMapObject mapObject;
 
-		private int previosValue;
-
-		public CBBorderView ()
-		{
-		}
+		private int previousRow;
 
 		public void SetMapObject(CBMapObject mapObject)
 		{
@@ -28,12 +24,12 @@ namespace SylaVio.CameTheBox
 
 			MapPosition position = mapObject.GetPosition ();
 
-			// previosValue starts at 0, so a player on row 0 never triggers the first placement.
-			if (position.y == this.previosValue) {
+			// previousRow starts at 0, so a player on row 0 never triggers the first placement.
+			if (position.y == this.previousRow) {
 				return;
 			}
 
-			this.previosValue = position.y;
+			this.previousRow = position.y;
 
 			// Row y sets x and y through the map offsets, and z to the row itself.
 			Vector3 worldPosition = new Vector3 (position.y*CBConstants.mapOffsetX, position.y*CBConstants.mapOffsetY, position.y);

@@ -103,8 +103,7 @@ namespace SylaVio.CameTheBox
         /// </summary>
         public void SetScore(int value)
         {
-            int newScore = Math.Max(value, score);
-            score = newScore;
+            score = Math.Max(value, score);
         }
 
         /// <summary>

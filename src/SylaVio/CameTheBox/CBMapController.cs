@@ -27,7 +27,7 @@ namespace SylaVio.CameTheBox
         /// </summary>
         public void ClearVehicleTile(int index) {
             CBTile tile = map.GetTileAtIndex(index);
-            if (tile != null && tile.IsVehicleTitle())
+            if (tile != null && tile.IsVehicleTile())
             {
                 map.ClearMapObjects(tile);
             }

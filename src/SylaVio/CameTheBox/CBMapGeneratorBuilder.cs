@@ -17,14 +17,14 @@ namespace SylaVio.CameTheBox
         {
 
             // Pairs of probabilities per tile type for the early easy stretch.
-            CBTileGenerationInput[] probabilityList1 = {
+            CBTileGenerationInput[] easyProbabilities = {
                 new CBTileGenerationInput(new ProbabilityReplayItem(0.1f, 0.1f), CBTile.TileType.grass),
                 new CBTileGenerationInput(new ProbabilityReplayItem(0.7f, 0.8f), CBTile.TileType.roadMiddle),
                 new CBTileGenerationInput(new ProbabilityReplayItem(0.05f, 0.005f), CBTile.TileType.sidewalk),
             };
 
             // The hard stretch heavily favours middle road lanes.
-            CBTileGenerationInput[] probabilityList2 = {
+            CBTileGenerationInput[] hardProbabilities = {
                 new CBTileGenerationInput(new ProbabilityReplayItem(0.005f, 0.01f), CBTile.TileType.grass),
                 new CBTileGenerationInput(new ProbabilityReplayItem(2f, 50f), CBTile.TileType.roadMiddle),
                 new CBTileGenerationInput(new ProbabilityReplayItem(0.1f, 0.0005f), CBTile.TileType.sidewalk),
@@ -37,8 +37,8 @@ namespace SylaVio.CameTheBox
             mapObjectHandlers.Add(CBTile.TileType.grass, new GrassEntityGeneratorHandler(CBConstants.fieldWidth, CBConstants.obstacleIndexIgnore));
 
             CBStartGeneratorHandler startHandler = new CBStartGeneratorHandler(CBConstants.startGameField);
-            CBMapGeneratorHandlerSimple easyHandler = new CBMapGeneratorHandlerSimple(probabilityList1, CBConstants.generatorTileCount);
-            CBMapGeneratorHandlerSimple hardHandler = new CBMapGeneratorHandlerSimple(probabilityList2, CBConstants.generatorTileCount);
+            CBMapGeneratorHandlerSimple easyHandler = new CBMapGeneratorHandlerSimple(easyProbabilities, CBConstants.generatorTileCount);
+            CBMapGeneratorHandlerSimple hardHandler = new CBMapGeneratorHandlerSimple(hardProbabilities, CBConstants.generatorTileCount);
             easyHandler.SetHandlers(mapObjectHandlers);
             hardHandler.SetHandlers(mapObjectHandlers);
 

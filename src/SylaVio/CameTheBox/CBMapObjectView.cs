@@ -10,10 +10,6 @@ namespace SylaVio.CameTheBox
 	{
 		private CBMapObject mapObject;
 
-		public CBMapObjectView ()
-		{
-		}
-
 		public void Init(CBMapObject mapObject)
 		{
 			this.mapObject = mapObject;

@@ -58,14 +58,14 @@ namespace SylaVio.CameTheBox
                 }
 
 
-                Transform ttile = tiles[tile];
+                Transform tileTransform = tiles[tile];
 
-                CBTileView view_tile = ttile.GetComponent(typeof(CBTileView)) as CBTileView;
+                CBTileView tileView = tileTransform.GetComponent(typeof(CBTileView)) as CBTileView;
                 // Runs before despawning, so a vehicle tile returns its live vehicles first.
-                view_tile.Deinit();
+                tileView.Deinit();
 
                 string poolName = tile.GetPoolName();
-                PathologicalGames.PoolManager.Pools[poolName].Despawn(ttile);
+                PathologicalGames.PoolManager.Pools[poolName].Despawn(tileTransform);
 
                 tiles.Remove(tile);
 
@@ -79,7 +79,7 @@ namespace SylaVio.CameTheBox
         {
             // Only vehicle tiles carry a CBVehicalTileView; the indexer throws if the tile was
             // never added.
-            if (tile.IsVehicleTitle() == true) {
+            if (tile.IsVehicleTile() == true) {
                 tiles[tile].GetComponent<CBVehicalTileView>().ClearTile();
 
             }

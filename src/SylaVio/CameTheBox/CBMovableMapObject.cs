@@ -5,10 +5,10 @@ namespace SylaVio.CameTheBox
 
         protected float duration;
         protected CBDirection direction;
-        protected MovableListener ml;
+        protected MovableListener movableListener;
 
         /// <summary>
-        /// The listener is cast with 'as'; a listener without MovableListener leaves ml null, and
+        /// The listener is cast with 'as'; a listener without MovableListener leaves movableListener null, and
         /// the first direction or position change then throws.
         /// </summary>
         public CBMovableMapObject(MapPosition position, float duration,object listener) :base(position)
@@ -16,7 +16,7 @@ namespace SylaVio.CameTheBox
             this.ability = CBMapObjectAbility.Dynamic;
             this.duration = duration;
             this.direction = CBDirection.top;
-            this.ml = listener as MovableListener;
+            this.movableListener = listener as MovableListener;
         }
 
         public float GetDuration () {
@@ -30,7 +30,7 @@ namespace SylaVio.CameTheBox
                 return;
             }
             this.direction = direction;
-            ml.OnDirectionChanged(this.direction);
+            movableListener.OnDirectionChanged(this.direction);
         }
 
         public CBDirection GetDirection()
@@ -60,12 +60,12 @@ namespace SylaVio.CameTheBox
             if (newDirection != direction)
             {
                 direction = newDirection;
-                ml.OnDirectionChanged(direction);
+                movableListener.OnDirectionChanged(direction);
             }
 
             // The listener hears of a direction change before the new position is stored.
             base.SetPosition(position);
-            ml.OnPositionChanged(position);
+            movableListener.OnPositionChanged(position);
         }
 
         public int GetIndex()

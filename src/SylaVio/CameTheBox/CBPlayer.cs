@@ -18,10 +18,10 @@ namespace SylaVio.CameTheBox
         public CBPlayer(MapPosition position, float duration, object listener) : base(position, duration, listener)
         {
             this.stateProperty = new ReactiveProperty<PlayerState>(PlayerState.alive);
-            PlayerStateListener whatListener = listener as PlayerStateListener;
-            if (whatListener != null)
+            PlayerStateListener stateListener = listener as PlayerStateListener;
+            if (stateListener != null)
             {
-                this.listener = whatListener;
+                this.listener = stateListener;
             }
 
         }

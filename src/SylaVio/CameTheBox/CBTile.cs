@@ -38,7 +38,7 @@ namespace SylaVio.CameTheBox
         /// <summary>
         /// Every tile type except grass counts as a vehicle lane, sidewalk included.
         /// </summary>
-        public Boolean IsVehicleTitle() {
+        public Boolean IsVehicleTile() {
             return tileType != TileType.grass;
         }
 

@@ -19,11 +19,11 @@ namespace SylaVio.CameTheBox
         /// </summary>
         public override void Init()
         {
-            float ind = tile.GetIndex();
-            float posX = ind * CBConstants.mapOffsetX;
-            float posY = ind * CBConstants.mapOffsetY;
+            float index = tile.GetIndex();
+            float posX = index * CBConstants.mapOffsetX;
+            float posY = index * CBConstants.mapOffsetY;
             
-            Vector3 position = new Vector3(posX, posY, ind);
+            Vector3 position = new Vector3(posX, posY, index);
             transform.position = position;
         }
     }

@@ -25,10 +25,6 @@ namespace SylaVio.CameTheBox
         string poolName = "roadPool";
         int intervalMilliseconds;
         IDisposable generator;
-        public CBVehicalTileView()
-        {
-
-        }
         public void Awake()
         {
             vehicles = new List<CBVehicleView>();

@@ -61,7 +61,7 @@ namespace SylaVio.CameTheBox
             if (tile.GetTileType() == CBTile.TileType.sidewalk) {
                 // Sidewalk starts move right by 3 or 4 map units, since the int range excludes 5;
                 // a start x of 10 becomes 13 or 14.
-                fromPosition.x = fromPosition.x - (-1 * UnityEngine.Random.Range(3, 5));
+                fromPosition.x = fromPosition.x + UnityEngine.Random.Range(3, 5);
             }
 
             transform.position = MapHelper.ToWorldPosition(fromPosition);

@@ -57,8 +57,8 @@ namespace SylaVio.CameTheBox
 			this.canvas = UnityEngine.Object.Instantiate (prefab);
 
 			var restartButtonTrans = TransformDeepChildExtension.FindDeepChild(this.canvas.transform, "restartButton");
-			var restaryButton = restartButtonTrans.GetComponent<Button> ();
-			restaryButton.onClick.AddListener (this.RestartButtonHandler);
+			var restartButton = restartButtonTrans.GetComponent<Button> ();
+			restartButton.onClick.AddListener (this.RestartButtonHandler);
 
 			var exitButtonTrans = TransformDeepChildExtension.FindDeepChild(this.canvas.transform, "exitButton");
 			var exitButton = exitButtonTrans.GetComponent<Button> ();
@@ -84,10 +84,10 @@ namespace SylaVio.CameTheBox
 			this.menuPanelGO = panel.gameObject;
 			this.exitPanelGO = exitPanel.gameObject;
 
-			//Exit conform buttons
+			//Exit confirm buttons
 			var yesButtonTrans = TransformDeepChildExtension.FindDeepChild(exitPanel, "yesButton");
 			var yesButton = yesButtonTrans.GetComponent<Button> ();
-			yesButton.onClick.AddListener (this.ConformExitButtonHandler);
+			yesButton.onClick.AddListener (this.ConfirmExitButtonHandler);
 
 			var noButtonTrans = TransformDeepChildExtension.FindDeepChild(exitPanel, "noButton");
 			var noButton = noButtonTrans.GetComponent<Button> ();
@@ -130,7 +130,7 @@ namespace SylaVio.CameTheBox
 			SocialManager.Instance.ShowLeaderboard (game);
 		}
 
-		private void ConformExitButtonHandler() {
+		private void ConfirmExitButtonHandler() {
 			soundManager.StopAll ();
 			sceneManager.LoadScene("MenuScene", true);
 		}

@@ -10,12 +10,12 @@ namespace SylaVio.CameTheBox
         /// </summary>
         public static Vector3 ToWorldPosition(MapPosition mapPosition){
 
-            Vector3 Position = Vector3.zero;
-            Position.x = 2.4f * (mapPosition.x - CBConstants.halfFieldWidth) + mapPosition.y * CBConstants.mapOffsetX;
-            Position.y = -0.47f * (mapPosition.x - CBConstants.halfFieldWidth) + mapPosition.y * CBConstants.mapOffsetY;
-            Position.z = mapPosition.y;
+            Vector3 position = Vector3.zero;
+            position.x = 2.4f * (mapPosition.x - CBConstants.halfFieldWidth) + mapPosition.y * CBConstants.mapOffsetX;
+            position.y = -0.47f * (mapPosition.x - CBConstants.halfFieldWidth) + mapPosition.y * CBConstants.mapOffsetY;
+            position.z = mapPosition.y;
 
-            return Position;
+            return position;
         }
     }
 }

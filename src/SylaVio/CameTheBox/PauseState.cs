@@ -43,8 +43,8 @@ namespace SylaVio.CameTheBox
 			resumeButton.onClick.AddListener (this.ResumeButtonHandler);
 
 			var restartButtonTrans = TransformDeepChildExtension.FindDeepChild(this.canvas.transform, "restartButton");
-			var restaryButton = restartButtonTrans.GetComponent<Button> ();
-			restaryButton.onClick.AddListener (this.RestartButtonHandler);
+			var restartButton = restartButtonTrans.GetComponent<Button> ();
+			restartButton.onClick.AddListener (this.RestartButtonHandler);
 
 			var exitButtonTrans = TransformDeepChildExtension.FindDeepChild(this.canvas.transform, "exitButton");
 			var exitButton = exitButtonTrans.GetComponent<Button> ();
@@ -58,10 +58,10 @@ namespace SylaVio.CameTheBox
 			this.menuPanelGO = panel.gameObject;
 			this.exitPanelGO = exitPanel.gameObject;
 
-			//Exit conform buttons
+			//Exit confirm buttons
 			var yesButtonTrans = TransformDeepChildExtension.FindDeepChild(exitPanel, "yesButton");
 			var yesButton = yesButtonTrans.GetComponent<Button> ();
-			yesButton.onClick.AddListener (this.ConformExitButtonHandler);
+			yesButton.onClick.AddListener (this.ConfirmExitButtonHandler);
 
 			var noButtonTrans = TransformDeepChildExtension.FindDeepChild(exitPanel, "noButton");
 			var noButton = noButtonTrans.GetComponent<Button> ();
@@ -114,7 +114,7 @@ namespace SylaVio.CameTheBox
 			this.exitPanelGO.SetActive (true);
 		}
 
-		private void ConformExitButtonHandler() {
+		private void ConfirmExitButtonHandler() {
 			Time.timeScale = 1f;
 			soundManager.StopAll ();
 			Common.Instance.GetSceneManager().LoadScene("MenuScene", true);

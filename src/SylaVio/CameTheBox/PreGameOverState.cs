@@ -47,12 +47,12 @@ namespace SylaVio.CameTheBox
 			var prefab = Resources.Load<Canvas> ("PreGameOverCanvas");
 			this.canvas = UnityEngine.Object.Instantiate (prefab);
 
-			var yesButtomTrans = TransformDeepChildExtension.FindDeepChild(this.canvas.transform, "yesButton");
-			var yesButton = yesButtomTrans.GetComponent<Button> ();
+			var yesButtonTrans = TransformDeepChildExtension.FindDeepChild(this.canvas.transform, "yesButton");
+			var yesButton = yesButtonTrans.GetComponent<Button> ();
 			yesButton.onClick.AddListener (this.YesButtonHandler);
 
-			var noButtomTrans = TransformDeepChildExtension.FindDeepChild(this.canvas.transform, "noButton");
-			var noButton = noButtomTrans.GetComponent<Button> ();
+			var noButtonTrans = TransformDeepChildExtension.FindDeepChild(this.canvas.transform, "noButton");
+			var noButton = noButtonTrans.GetComponent<Button> ();
 			noButton.onClick.AddListener (this.NoButtonHandler);
 
 			var amountAvailable = this.resurrectDelegate.GetAvailableResurrectTimes ();
