@@ -12,12 +12,11 @@ namespace SylaVio.Adventure
 		/// once has all its talks again.
 		/// </summary>
 		protected override void CreateAssistant () {
-			assistent = new AssistantImpl();
-			var gameObject = presenter.gameObject;
-			assistent.PushState(new HiddenAssistantState(assistent, gameObject));	
+			assistant = new AssistantImpl();
+			assistant.PushState(new HiddenAssistantState(assistant, presenter.gameObject));	
 			foreach (var talk in data)
 			{
-				assistent.PushState(new TalkAssistantState(talk, assistent, gameObject));
+				assistant.PushState(new TalkAssistantState(talk, assistant, presenter.gameObject));
 			}
 		}
 	}

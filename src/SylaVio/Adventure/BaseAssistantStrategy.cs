@@ -8,7 +8,7 @@ namespace SylaVio.Adventure
 		public bool playOneTine;
 		public AssistantPresenter presenter;
 
-		protected AssistantImpl assistent;
+		protected AssistantImpl assistant;
 
 		#region AssistantStrategy implementation
 
@@ -33,14 +33,14 @@ namespace SylaVio.Adventure
 			}
 
 			CreateAssistant();
-			presenter.SetAssistant(assistent);
+			presenter.SetAssistant(assistant);
 			presenter.BeginAssist();
 		}
 
 		#endregion
 
 		/// <summary>
-		/// Fills assistent with the states of one run.
+		/// Fills assistant with the states of one run.
 		/// </summary>
 		protected abstract void CreateAssistant();
 	}

@@ -15,7 +15,7 @@ namespace SylaVio.Adventure
 			
 		}
 
-		public override List<SylaVio.AdvEngine.AECommand> OnActionRecived (AEAction action)
+		public override List<AECommand> OnActionRecived (AEAction action)
 		{
 			return base.OnActionRecived (action);
 		}
