@@ -1,6 +1,5 @@
-// Helpers for the scene builders: objects, buttons, labels, silent clips and inspector values,
+// Helpers for the scene builders: objects, buttons, labels and silent clips,
 // set in code as a scene file would hold them.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -47,20 +46,5 @@ public static class Make
         for (int i = 0; i < count; i++)
             clips[i] = Clip(name + i, seconds);
         return clips;
-    }
-
-    // An inspector value of a private serialised field.
-    public static void Set(object target, string field, object value)
-    {
-        for (System.Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
-        }
-        throw new System.MissingFieldException(target.GetType().Name, field);
     }
 }

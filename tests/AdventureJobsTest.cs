@@ -17,7 +17,7 @@ public abstract class AdventureTest : HostTest
     }
 }
 
-// J11-J20: the adventure as a player runs it. Screen = world * 100 around the cameras (x) and y 0.
+// The adventure as a player runs it. Screen = world * 100 around the cameras (x) and y 0.
 public class AdventureJobsTest : AdventureTest
 {
     static string Subtitle { get { return Find("GamePlayCanvas/GamePlay/subtitle").activeInHierarchy ? Find("GamePlayCanvas/GamePlay/subtitle/subtitleLabel").GetComponent<Text>().text : null; } }
@@ -30,7 +30,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J11_AdventureStart_SplashPauseAdThenNewGameMutedOrContinue()
+    public void AdventureStart_SplashPauseAdThenNewGameMutedOrContinue()
     {
         Start();
         SylaVio.Common.Instance.GetSceneManager().LoadScene("Adventure", true);
@@ -62,7 +62,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J12_ScriptedActions_RunInOrderAndWait()
+    public void ScriptedActions_RunInOrderAndWait()
     {
         Play();
         Transform spot = new GameObject("spot").transform;
@@ -86,7 +86,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J13_SubtitlesAndSkip()
+    public void SubtitlesAndSkip()
     {
         Play();
         Do("tap 640 200");
@@ -111,7 +111,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J14_Walk_GroundTapScaleShadowCamera()
+    public void Walk_GroundTapScaleShadowCamera()
     {
         Play();
         Do("tap 1000 200");
@@ -129,7 +129,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J15_ZoneTapRunsHandler()
+    public void ZoneTapRunsHandler()
     {
         Play();
         foreach (string tap in new[] { "tap 140 310", "tap 640 200" })
@@ -145,7 +145,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J16_Inventory_OpenPickDropClose()
+    public void Inventory_OpenPickDropClose()
     {
         Play();
         Queue(new AAddItem { itemName = "rag" });
@@ -176,7 +176,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J17_SaveAndContinue_PauseQuitRestartOldVersion()
+    public void SaveAndContinue_PauseQuitRestartOldVersion()
     {
         Play();
         Queue(new AAddItem { itemName = "mobile" });
@@ -203,7 +203,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J18_Idle_SpecialIdleAfterAfkThreshold()
+    public void Idle_SpecialIdleAfterAfkThreshold()
     {
         Play();
         Animator animator = Hero.GetComponent<Animator>();
@@ -217,7 +217,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J19_Birds_ScaredThenLandAgain()
+    public void Birds_ScaredThenLandAgain()
     {
         Play();
         LandingSpotController birds = Find("LandingSpotController_home").GetComponent<LandingSpotController>();
@@ -235,7 +235,7 @@ public class AdventureJobsTest : AdventureTest
     }
 
     [Fact]
-    public void J20_AnimationEvents()
+    public void AnimationEvents()
     {
         Play();
         AudioSource main = Hero.GetComponent<AudioSource>();

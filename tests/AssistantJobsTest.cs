@@ -13,7 +13,7 @@ public class AssistantJobsTest : HostTest
     }
 
     [Fact]
-    public void J35_Assistant_TalksInOrderSkipsEndsHiddenOncePerName()
+    public void Assistant_TalksInOrderSkipsEndsHiddenOncePerName()
     {
         Start(Scenes.Adventure);
         AudioSource voice = Find(Assistant).GetComponent<AudioSource>();
@@ -56,7 +56,7 @@ public class AssistantJobsTest : HostTest
     }
 
     [Fact]
-    public void J37_UiHelpers_TextLayoutFollowsTextAndFilmFadesOut()
+    public void UiHelpers_TextLayoutFollowsTextAndFilmFadesOut()
     {
         Start(Scenes.Adventure);
         LayoutElement box = Find(Dialog).GetComponent<LayoutElement>();

@@ -39,7 +39,7 @@ public class CatchJobsTest : HostTest
     }
 
     [Fact]
-    public void J21_CatchStart_CountdownIntroThenPlayAndSpawns()
+    public void CatchStart_CountdownIntroThenPlayAndSpawns()
     {
         Start("CatchTheBottle");
         Run(5f);
@@ -60,7 +60,7 @@ public class CatchJobsTest : HostTest
     }
 
     [Fact]
-    public void J22_Catch_PosesScoreSpeedupAndPalichEvent()
+    public void Catch_PosesScoreSpeedupAndPalichEvent()
     {
         Play();
         Transform player = Find("Player").transform;
@@ -94,7 +94,7 @@ public class CatchJobsTest : HostTest
     }
 
     [Fact]
-    public void J23_Lives_MissLitterAndRatCostALife_RatsJump_BirdsLeave()
+    public void Lives_MissLitterAndRatCostALife_RatsJump_BirdsLeave()
     {
         Play();
         Throw("Killer");
@@ -125,7 +125,7 @@ public class CatchJobsTest : HostTest
     }
 
     [Fact]
-    public void J24_CatchPauseResumeExitRestart()
+    public void CatchPauseResumeExitRestart()
     {
         Play();
         Throw("Player/Catcher");
@@ -173,7 +173,7 @@ public class CatchJobsTest : HostTest
     }
 
     [Fact]
-    public void J25_CatchGameOver_BestKeptAcrossRunsAndReported()
+    public void CatchGameOver_BestKeptAcrossRunsAndReported()
     {
         Play();
         Lose(3);
@@ -193,7 +193,7 @@ public class CatchJobsTest : HostTest
     }
 
     [Fact]
-    public void J26_CatchRevive_OfferAdOneLifeClearedFieldCountdown()
+    public void CatchRevive_OfferAdOneLifeClearedFieldCountdown()
     {
         Play();
         Throw("Killer");
@@ -220,7 +220,7 @@ public class CatchJobsTest : HostTest
     }
 
     [Fact]
-    public void J27_SoundAndMusicButtons_ToggleWithLabels()
+    public void SoundAndMusicButtons_ToggleWithLabels()
     {
         Play();
         Do("click UI/GamePlayCanvas/Pause");
@@ -250,7 +250,7 @@ public class CatchJobsTest : HostTest
     }
 
     [Fact]
-    public void J28_SpawnManager_RoutesByNameEnablesAndDisables()
+    public void SpawnManager_RoutesByNameEnablesAndDisables()
     {
         Play();
         GameController game = Object.FindObjectOfType<GameController>();

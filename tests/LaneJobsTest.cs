@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs J29-J34: the lane-crossing game played through the host.
+// The lane-crossing game played through the host.
 public class LaneJobsTest : HostTest
 {
     const string Play = "click PreStartCanvas(Clone)/playButton", Tap = "tap 640 300";
@@ -48,7 +48,7 @@ public class LaneJobsTest : HostTest
     }
 
     [Fact]
-    public void J29_LaneStart_TwentyTilesGrassFirstCameraAndBordersFollowPlay()
+    public void LaneStart_TwentyTilesGrassFirstCameraAndBordersFollowPlay()
     {
         Start("CameTheBox");
         CBTileView[] tiles = Object.FindObjectsOfType<CBTileView>();
@@ -71,7 +71,7 @@ public class LaneJobsTest : HostTest
     }
 
     [Fact]
-    public void J30_LaneMove_SwipesAndTapsScoreBestRowObjectsBlockTilesScrollVehiclesCross()
+    public void LaneMove_SwipesAndTapsScoreBestRowObjectsBlockTilesScrollVehiclesCross()
     {
         Start("CameTheBox");
         CBVehicleView car = Object.FindObjectsOfType<CBVehicleView>().First();
@@ -106,7 +106,7 @@ public class LaneJobsTest : HostTest
     }
 
     [Fact]
-    public void J31_LaneDeath_VehicleThreeStepsBackOrIdleEndTheRunWithSound()
+    public void LaneDeath_VehicleThreeStepsBackOrIdleEndTheRunWithSound()
     {
         Start("CameTheBox");
         Do(Play);
@@ -135,7 +135,7 @@ public class LaneJobsTest : HostTest
     }
 
     [Fact]
-    public void J32_LanePause_StopsTimeResumeRestartExit()
+    public void LanePause_StopsTimeResumeRestartExit()
     {
         Start("CameTheBox");
         Do(Play);
@@ -183,7 +183,7 @@ public class LaneJobsTest : HostTest
     }
 
     [Fact]
-    public void J33_LaneGameOver_ScoreBestKeptAndReportedRestartExitLeaderboard()
+    public void LaneGameOver_ScoreBestKeptAndReportedRestartExitLeaderboard()
     {
         Start("CameTheBox");
         Do(Play);
@@ -217,7 +217,7 @@ public class LaneJobsTest : HostTest
     }
 
     [Fact]
-    public void J34_LaneRevive_OfferAdClearsLanesAroundAndPlaysOnNoEnds()
+    public void LaneRevive_OfferAdClearsLanesAroundAndPlaysOnNoEnds()
     {
         StartSeeded(1);
         Do(Play);

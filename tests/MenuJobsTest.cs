@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The menu's jobs (J1-J10), each through the scenes as the host builds them.
+// The menu's jobs, each through the scenes as the host builds them.
 public class MenuJobsTest : HostTest, IDisposable
 {
     HttpListener server;
@@ -77,7 +77,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J1_Start_MenuLoadsBehindLoader_ServicesSetUp_ScreenLogged()
+    public void Start_MenuLoadsBehindLoader_ServicesSetUp_ScreenLogged()
     {
         Host.Start();
         Assert.True(Find("common/loader").activeSelf);
@@ -95,7 +95,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J2_ExitDialog_ShowHideExit()
+    public void ExitDialog_ShowHideExit()
     {
         Start();
         Assert.False(Find("common/exit").activeSelf);
@@ -110,7 +110,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J3_MenuSound_MusicAmbientEvents_OpenGameAppLogged()
+    public void MenuSound_MusicAmbientEvents_OpenGameAppLogged()
     {
         Start();
         Run(25f);
@@ -122,7 +122,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J4_MenuSections_ItemOpensItsDialog_Highlighted()
+    public void MenuSections_ItemOpensItsDialog_Highlighted()
     {
         Start();
         Assert.All(new[] { "Games", "Videos", "Leaderboards", "Settings" }, n => Assert.False(Find("Dialogs/" + n).activeSelf));
@@ -138,7 +138,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J5_StartGame_AudioStops_SceneLoadsBehindLoadingScreen()
+    public void StartGame_AudioStops_SceneLoadsBehindLoadingScreen()
     {
         Start();
         AudioSource[] sounds = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying).ToArray();
@@ -159,7 +159,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J6_Settings_SubtitlesVoiceMusic_KeptAfterRestart()
+    public void Settings_SubtitlesVoiceMusic_KeptAfterRestart()
     {
         Start();
         GameSettings settings = Find("common/config").GetComponent<Config>().GetGameSettings();
@@ -188,7 +188,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J7_Leaderboard_ShowsBoardWithReportedScore()
+    public void Leaderboard_ShowsBoardWithReportedScore()
     {
         Start();
         SocialManager.Instance.ReportScore(new CBGame(null, null, LeaderboardType.BeardyCameTheBottle), 42);
@@ -201,7 +201,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J8_VideoList_OneItemPerVideo_BadReplyEndsLoading()
+    public void VideoList_OneItemPerVideo_BadReplyEndsLoading()
     {
         Serve(200, "{\"video\":[{\"id\":1,\"type\":\"youtube\",\"code\":\"aaaaaaaaaaa\"},{\"id\":2,\"type\":\"youtube\",\"code\":\"bbbbbbbbbbb\"}]}");
         Start();
@@ -221,7 +221,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J9_PlayVideo_WithoutNetwork_ErrorPrintedLoadingCleared()
+    public void PlayVideo_WithoutNetwork_ErrorPrintedLoadingCleared()
     {
         Serve(200, "{\"video\":[{\"id\":1,\"type\":\"youtube\",\"code\":\"aaaaaaaaaaa\"}]}");
         Start();
@@ -237,7 +237,7 @@ public class MenuJobsTest : HostTest, IDisposable
     }
 
     [Fact]
-    public void J10_Comics_BackToMenu()
+    public void Comics_BackToMenu()
     {
         Start();
         Do("click Menu/Games");

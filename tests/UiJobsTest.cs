@@ -7,7 +7,7 @@ using Xunit;
 public class UiJobsTest : HostTest
 {
     [Fact]
-    public void J36_LeaderboardRows_ReportedScoreShownWhenOpened()
+    public void LeaderboardRows_ReportedScoreShownWhenOpened()
     {
         Start();
         SylaVio.CameTheBox.CBGame game = new SylaVio.CameTheBox.CBGame(null, null, SylaVio.LeaderboardType.BeardyCameTheBottle);
@@ -27,7 +27,7 @@ public class UiJobsTest : HostTest
     }
 
     [Fact]
-    public void J38_PoolHooks_InstanceHandlerMakesAndDestroysPooledInstances()
+    public void PoolHooks_InstanceHandlerMakesAndDestroysPooledInstances()
     {
         int made = 0, destroyed = 0;
         InstanceHandler.InstantiateDelegates = (prefab, pos, rot) => { made++; return UnityEngine.Object.Instantiate(prefab, pos, rot); };
