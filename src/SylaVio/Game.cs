@@ -213,7 +213,7 @@ namespace SylaVio{
             if(decreaseCurrentAmount == 0){
                 decreaseAmount -= decreaseAmountStep;
 
-                if(currentFactorDivider == 5)
+                if(currentFactorDivider == factorDivider)
                     currentFactorDivider = 1;
                 else
                     currentFactorDivider -= factorDivider;

@@ -112,7 +112,7 @@ namespace SylaVio.CameTheBox
         /// </summary>
         public Boolean IsScoreChanged(int value)
         {
-            return value > score ? true : false;
+            return value > score;
         }
 
         public float GetTimeOutDuration()

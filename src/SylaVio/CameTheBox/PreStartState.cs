@@ -62,8 +62,8 @@ namespace SylaVio.CameTheBox
 			//Create map
 			CBMapGenerator mapGenerator = gameContext.GetMapGenerator ();
 
-			// Pre-builds 20 generator batches before play so the strip ahead already exists.
-			for (int i = 0; i < 20; i++) {
+			// Fills the map up to its tile cap before play so the strip ahead already exists.
+			for (int i = 0; i < CBConstants.maxTileCountOnLevel; i++) {
 				mapGenerator.Generate();
 			}
 		}
