@@ -11,7 +11,7 @@ namespace SylaVio {
 		/// <summary>
 		/// This ad type mask is passed to initialize, isLoaded and show.
 		/// </summary>
-		const int videoType = 128;
+		const int videoType = Appodeal.REWARDED_VIDEO;
 		AdCommercialListener listener;
 		string appKey;
 
@@ -87,7 +87,7 @@ namespace SylaVio {
 	/// Skippable video handler that uses the Appodeal skippable ad type.
 	/// </summary>
 	public class AppodealSkipCommercialHandler : ISkippableVideoAdListener, AdCommercialHandler {
-		const int videoType = 2;
+		const int videoType = Appodeal.SKIPPABLE_VIDEO;
 		AdCommercialListener listener;
 		string appKey;
 

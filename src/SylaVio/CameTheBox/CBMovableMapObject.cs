@@ -8,8 +8,8 @@ namespace SylaVio.CameTheBox
         protected MovableListener movableListener;
 
         /// <summary>
-        /// The listener is cast with 'as'; a listener without MovableListener leaves movableListener null, and
-        /// the first direction or position change then throws.
+        /// The listener is cast with 'as'; a listener without MovableListener leaves movableListener
+        /// null, and the first direction or position change then throws.
         /// </summary>
         public CBMovableMapObject(MapPosition position, float duration,object listener) :base(position)
         {
